@@ -1,5 +1,5 @@
-using RenleTro;
-using RenleTro.Logger;
+using NorthernApex;
+using NorthernApex.Logger;
 using System;
 using Westwind.Utilities;
 using Westwind.Utilities.Configuration;
@@ -11,11 +11,11 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 {
 	public static class App
 	{
-		private static AppConfig _Config;
+		private static AppConfig _Config = new AppConfig();
 		static string _SpecialFolderPath = null;
 		static App()
 		{
-			LoggingAgent.Open(LoggingManager.BuildName());
+			Log.Open(Log.BuildName());
 			try
 			{
 				Configuration.Initialize(null, null, null);
@@ -26,9 +26,9 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
 				var backupFile = Path.Combine(Path.GetDirectoryName(configFile), String.Format("{0}.{1:yyyyMMddHHmmss}.json", AppConfig.ProductNamespace, DateTime.Now));
 				File.Move(configFile, backupFile);
-				LoggingAgent.Open(LoggingManager.BuildName());
+				Log.Open(Log.BuildName());
 				Configuration.Initialize(null, null, null);
-				LoggingAgent.Log(LogLevel.Normal, Global.MSG_CONFIGERR, ex);
+				Log.AddEvent(LogLevel.Normal, Global.MSG_CONFIGERR, ex);
 			}
 		}
 		public static AppConfig Configuration { get { return _Config; } set { _Config = value; } }

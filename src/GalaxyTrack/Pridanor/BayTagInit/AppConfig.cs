@@ -1,5 +1,5 @@
 using Westwind.Utilities.Configuration;
-using RenleTro;
+using NorthernApex;
 using System.Drawing;
 using System.Windows.Forms;
 using GalaxyTrack.Pridanor.BayTagInit;
@@ -49,6 +49,13 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 		public byte BayTag_AntConfig { get; set; }
 		readonly TimeSpan INACTIVITY_CLOSE_TIME = TimeSpan.FromMilliseconds((int)(1000 * 60 * 8.5));
 		public TimeSpan InactivityTimeout { get; set; }
+		public string Password { get; set; }
+		public string ServerAddress { get; set; }
+		public string LogFolder { get; set; }
+		public int Port { get; set; }
+		public int Host { get; set; }
+		public int Interval { get; set; }
+		public int Access { get; set; }
 		public void SetDefaults()
 		{
 			VerboseLoggingEnabled = DEFAULT_VERBOSELOGGING_ENABLED;
@@ -66,6 +73,13 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			BayTag_Warehouse = DEFAULT_BAYTAG_WAREHOUSE_CODE;
 			BayTag_AntConfig = DEFAULT_BAYTAG_ANTCONFIG;
 			InactivityTimeout = INACTIVITY_CLOSE_TIME;
+			Password = DEFAULT_USER_PASS;
+			ServerAddress = Global.LOCALHOST_IP;
+			LogFolder = "";
+			Port = Global.COREPRT_DFLT;
+			Host = 0;
+			Interval = 60;
+			Access = 0;
 		}
 
 		protected override IConfigurationProvider OnCreateDefaultProvider(string sectionName, object configData)

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using RenleTro;
+using NorthernApex.Logger;
 namespace GalaxyTrack.Pridanor.BayTagInit
 {
     /// <summary>
@@ -16,7 +16,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
         }
         /// <summary>
-        /// Adds a tag not yet present, keyed by UniqueId. For a tag already present, only LastSeen
+        /// Adds a tag not yet present, keyed by TagId. For a tag already present, only LastSeen
         /// is copied from the new read; the stored record object and its other fields stay as they
         /// were.
         /// </summary>
@@ -26,21 +26,21 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             // failed.
             try
             {
-                if (this.ContainsKey(TagRec.UniqueId))
+                if (this.ContainsKey(TagRec.TagId))
                 {
-                    this[TagRec.UniqueId].LastSeen = TagRec.LastSeen;
+                    this[TagRec.TagId].LastSeen = TagRec.LastSeen;
                 }
                 else
                 {
                     // Plain SortedDictionary indexer, so keys sort by string order, not
                     // numerically.
-                    this.Add(TagRec.UniqueId, TagRec);
+                    this.Add(TagRec.TagId, TagRec);
                 }
 
             }
             catch (Exception e)
             {
-                Log.WriteEntry(Logger.LogLevel.Error, "UpsertTagRecord Exception : {0}", e.Message);
+                Log.AddEvent(LogLevel.Error, "UpsertTagRecord Exception : {0}", e.Message);
             }
         }
     }

@@ -4,16 +4,13 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using NorthernApex;
-using NorthernApex.Attributes;
 using NorthernApex.Logger;
 using NorthernApex.FTDI;
 using NorthernApex.RFID.ThingMagic;
 using NorthernApex.RFID.ThingMagic.C1G2;
-using NorthernApex.RFID.EPCglobal.GS1;
 using NorthernApex.RFID.EPCglobal.TDS;
 using NorthernApex.Threading;
 using NorthernApex.Utility;
-using GalaxyTrack.Pridanor.Core;
 using GalaxyTrack.Pridanor.TagStructure;
 
 namespace GalaxyTrack.Pridanor.BayTagInit
@@ -175,7 +172,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 				sbyte RSSI,
 				List<ushort> SerializedTID)
 			{
-				EPCTag = Tag.Copy();
+				EPCTag = Tag.Clone();
 				Antenna = Ant;
 				this.RSSI = RSSI;
 				if (SerializedTID != null)
@@ -321,8 +318,8 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
 			public WriteTagResult(EPCEncoding OriginalTag, EPCEncoding NewTag)
 			{
-				this.OriginalTag = OriginalTag.Copy();
-				this.NewTag = NewTag.Copy();
+				this.OriginalTag = OriginalTag.Clone();
+				this.NewTag = NewTag.Clone();
 			}
 		}
 
@@ -377,14 +374,6 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             }
         }
 
-
-		public string ActivationKey
-		{
-			get
-			{
-				return String.Concat(this.ExtractMenCode(), Core.GFunct.Funct_macro_01, this.ToCiFunc());
-			}
-		}
 
 		private string _Id;
 		public String Id
@@ -558,6 +547,39 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             }
         }
 
+        public MxeControl()
+        {
+            _EventQueue = new BlockingQueue<CtrlEvent>();
+            _WriteTagEvent = new ManualResetEvent(false);
+            _PollReaderEvent = new ManualResetEvent(false);
+            _ReadTagStopped = new AutoResetEvent(false);
+            _WriteTagStopped = new AutoResetEvent(false);
+            _ProcessTimeOutTimer = new System.Threading.Timer(ProcessTimeOutTimerCallback, null, Timeout.Infinite, Timeout.Infinite);
+            mWriteTagMgr = new WriteTagManager();
+            BaudRateList = new List<int> { 115200, 9600, 19200, 38400, 57600, 230400, 460800, 921600 };
+        }
+
+        /// <summary>
+        /// the state of the controller, or Disconnected while no reader is connected
+        /// </summary>
+        public string GetStatusMessage()
+        {
+            return IsConnected ? mCurrentState.ToString() : "Disconnected";
+        }
+
+        /// <summary>
+        /// the shortest and the longest wake-up interval in milliseconds
+        /// </summary>
+        public int MinimumInterval
+        {
+            get { return MIN_WAKEUP_INTERVAL_MS; }
+        }
+
+        public int MaximumInterval
+        {
+            get { return MAX_WAKEUP_INTERVAL_MS; }
+        }
+
         #region Start Tag Methods
 
         /// <summary>
@@ -599,7 +621,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             StopReadTag();
             if (false == _ReadTagStopped.WaitOne(Timeout_ms, false))
             {
-                Log.AddEvent(LogLevel.ERROR, "StopReadTagWithWait : Still running after timeout");
+                Log.AddEvent(LogLevel.Error, "StopReadTagWithWait : Still running after timeout");
             }
             else
             {
@@ -638,7 +660,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             // single waiter, and a signal left unconsumed can satisfy a later wait.
             if (false == _ReadTagStopped.WaitOne(Timeout_ms, false))
             {
-                Log.AddEvent(LogLevel.ERROR, "StopInventoryWithWait : Still running after timeout");
+                Log.AddEvent(LogLevel.Error, "StopInventoryWithWait : Still running after timeout");
             }
             else
             {
@@ -692,7 +714,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             // through.
             if (false == _WriteTagStopped.WaitOne(Timeout_ms, false))
             {
-                Log.AddEvent(LogLevel.ERROR, "StopWriteTagWithWait : Still running after timeout");
+                Log.AddEvent(LogLevel.Error, "StopWriteTagWithWait : Still running after timeout");
             }
             else
             {
@@ -1209,7 +1231,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     // while one seen 1500 ms ago does not.
                     if (_InventoryRequest.TagMgr != null)
                     {
-                        _InventoryRequest.TagMgr.TagRead(EpcStr, ref Record);
+                        _InventoryRequest.TagMgr.TryGetValue(EpcStr, out Record);
                         if(Record != null)
                         {
                             var HackTickCountTimestamp = DateTime.Now;
@@ -1223,14 +1245,13 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                                     EvBusy(this, tag);
                                 }
                             }
-                            // Only the status is updated here. Whether LastSeen is refreshed
-                            // depends on TagRead.
-                            Record.CurrentStatus = TagRecord.TagStatus.NoChange;
+                            // The sighting is recorded, which restarts the tag's timeout.
+                            Record.Update(TagRecord.TagStatus.Read);
                         }
                         else
                         {
-                            Record = TagRecord.Create(tag.EPCData);
-                            _InventoryRequest.TagMgr.AddTagRecord(Record);
+                            Record = new TagRecord(tag.EPCData);
+                            _InventoryRequest.TagMgr.UpsertTagRecord(Record);
                             var Ev = InventoryTagRead;
                             if (Ev != null)
                             {
@@ -1262,7 +1283,6 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 if (mCurrentState == CtrlState.Inventory)
                 {
                     ConvertTempTagListToTagRecords(Tags);
-                    return;
                 }
                 var RFIDTagsReadEvent = RFIDTagsRead;
                 if (RFIDTagsReadEvent == null) { return; }
@@ -1359,16 +1379,16 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     {
                         WriteTagRecord record = null;
                         // Exactly one tag must be in the field. Several tags end the write job
-                        // with a GEN error, attached to the tag in progress when one is known.
-                        if (!String.IsNullOrEmpty(_CurrentTagEpc) && mWriteTagMgr.IsKeyPresentInList(_CurrentTagEpc))
+                        // with a MultiTagError, attached to the tag in progress when one is known.
+                        if (!String.IsNullOrEmpty(_CurrentTagEpc) && mWriteTagMgr.ContainsKey(_CurrentTagEpc))
                         {
-                            record = mWriteTagMgr.TagRead(_CurrentTagEpc);
-                            record.Log(String.Format("Too many tags ({0})", Tags.Count));
-                            record.SetErrorStatus(WriteTagRecord.TagError.GEN);
+                            record = mWriteTagMgr[_CurrentTagEpc];
+                            record.LastError = String.Format("Too many tags ({0})", Tags.Count);
+                            record.ErrorCode = WriteTagRecord.TagError.MultiTagError;
                         }
                         else
                         {
-                            record = WriteTagRecord.Create(String.Format("Too many tags ({0})", Tags.Count), WriteTagRecord.TagError.GEN);
+                            record = new WriteTagRecord(String.Format("Too many tags ({0})", Tags.Count), WriteTagRecord.TagError.MultiTagError);
                         }
                         _CurrentTagEpc = null;
                         EndTagWrite(record);
@@ -1377,26 +1397,28 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     else
                     {
                         RFIDTag Tag = Tags[0];
+                        // Write jobs are keyed by the chip's TID, which the write leaves as it was.
+                        string TagTid = ArrayEx.AsString(Tag.TagData, "0x", "");
                         WriteTagRecord record = null;
-                        // Once a tag is being written, a different EPC in the field ends the job
-                        // with TagMismatch rather than starting on the new tag.
+                        // Once a tag is being written, a different TID in the field ends the job
+                        // with NewTagError rather than starting on the new tag.
                         if (!String.IsNullOrEmpty(_CurrentTagEpc))
                         {
-                            if (_CurrentTagEpc != Tag.EPCString)
+                            if (_CurrentTagEpc != TagTid)
                             {
                                 Log.AddEvent(LogLevel.ERROR1,
                                     "Don't Match\r\n{0}  Requested\r\n{1}  Read",
-                                    _CurrentTagEpc, Tag.EPCString);
-                                if (mWriteTagMgr.IsKeyPresentInList(_CurrentTagEpc))
+                                    _CurrentTagEpc, TagTid);
+                                if (mWriteTagMgr.ContainsKey(_CurrentTagEpc))
                                 {
-                                    record = mWriteTagMgr.TagRead(_CurrentTagEpc);
-                                    record.SetErrorStatus(WriteTagRecord.TagError.TagMismatch);
-                                    record.Log(String.Format("record {0} does not match found {1}", record.Key, Tag.EPCString));
+                                    record = mWriteTagMgr[_CurrentTagEpc];
+                                    record.ErrorCode = WriteTagRecord.TagError.NewTagError;
+                                    record.LastError = String.Format("record {0} does not match found {1}", record.TIDAsString, TagTid);
                                 }
                                 else
                                 {
-                                record = WriteTagRecord.Create (String.Format("remote requested {0} does not match found {1}", _CurrentTagEpc, Tag.EPCString), 
-                                                                WriteTagRecord.TagError.TagMismatch);
+                                record = new WriteTagRecord (String.Format("remote requested {0} does not match found {1}", _CurrentTagEpc, TagTid), 
+                                                                WriteTagRecord.TagError.NewTagError);
                                 }
                                 _CurrentTagEpc = null;
                                 EndTagWrite(record);
@@ -1406,63 +1428,63 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
                         // An unknown tag is written immediately in HandleTagWriteNewTag.
                         // ErrorOccurred then only skips the state machine below for this pass.
-                        if (!mWriteTagMgr.IsKeyPresentInList(Tag.EPCString))
+                        if (!mWriteTagMgr.ContainsKey(TagTid))
                         {
                             HandleTagWriteNewTag(Tag);
                             ErrorOccurred = true;
                         }
 
-                        record = mWriteTagMgr.TagRead(Tag.EPCString);
-                        _CurrentTagEpc = Tag.EPCString;
+                        record = mWriteTagMgr[TagTid];
+                        _CurrentTagEpc = TagTid;
 
                         if (!ErrorOccurred)
                         {
-                            WriteTagRecord.TagStatus RecordStatus = record.CurrentStatus;
-                            // The states progress Pending/Return, then write, then W2K, then
-                            // verify. While in W2K, a read that shows the new EPC completes the
-                            // job. A different EPC sets R2W, and the write is retried.
+                            WriteTagRecord.TagStatus RecordStatus = record.Status;
+                            // The states progress None/Read, then write, then WriteSuccess, then
+                            // verify. While in WriteSuccess, a read that shows the new EPC completes
+                            // the job. A different EPC sets WriteError, and the write is retried.
                             switch (RecordStatus)
                             {
-                                case WriteTagRecord.TagStatus.Stopped:
-                                    record.Log("Tag is in an invalid State, Skipping");
-                                    record.SetErrorStatus(WriteTagRecord.TagError.INVALID_STATUS);
+                                case WriteTagRecord.TagStatus.Expired:
+                                    record.LastError = "Tag is in an invalid State, Skipping";
+                                    record.ErrorCode = WriteTagRecord.TagError.AlreadyVerified;
                                     _CurrentTagEpc = null;
                                     EndTagWrite(record);
                                     break;
-                                case WriteTagRecord.TagStatus.Fail:
+                                case WriteTagRecord.TagStatus.WriteError:
                                     _CurrentTagEpc = null;
                                     EndTagWrite(record);
                                     break;
-                                case WriteTagRecord.TagStatus.Pending:
-                                case WriteTagRecord.TagStatus.Return:
-                                    if (WriteEPC(record.DataToWrite, record.NewEPC.ToUShortArray()))
+                                case WriteTagRecord.TagStatus.None:
+                                case WriteTagRecord.TagStatus.Read:
+                                    if (WriteEPC(record.TIDAsBytes, record.NewTag.ToUShortArray()))
                                     {
-                                        record.CurrentStatus = WriteTagRecord.TagStatus.W2K;
+                                        record.Status = WriteTagRecord.TagStatus.WriteSuccess;
                                     }
                                     else
                                     {
-                                        record.CurrentStatus = WriteTagRecord.TagStatus.Fail;
+                                        record.Status = WriteTagRecord.TagStatus.WriteError;
                                     }
                                     break;
-                                case WriteTagRecord.TagStatus.W2K:
-                                    if (!Tag.EPCData.Equals(record.NewEPC))
+                                case WriteTagRecord.TagStatus.WriteSuccess:
+                                    if (!Tag.EPCData.Equals(record.NewTag))
                                     {
-                                        record.CurrentStatus = WriteTagRecord.TagStatus.R2W;
-                                        if (WriteEPC(record.DataToWrite, record.NewEPC.ToUShortArray()))
+                                        record.Status = WriteTagRecord.TagStatus.WriteError;
+                                        if (WriteEPC(record.TIDAsBytes, record.NewTag.ToUShortArray()))
                                         {
-                                            record.CurrentStatus = WriteTagRecord.TagStatus.W2K;
+                                            record.Status = WriteTagRecord.TagStatus.WriteSuccess;
                                             ReportTagWritten(record);
                                         }
                                         else
                                         {
-                                            record.CurrentStatus = WriteTagRecord.TagStatus.Fail;
+                                            record.Status = WriteTagRecord.TagStatus.WriteError;
                                         }
                                     }
                                     else
                                     {
                                         _WriteTagEvent.Reset();
-                                        record.CurrentStatus = WriteTagRecord.TagStatus.Complete;
-                                        record.SetErrorStatus(WriteTagRecord.TagError.NONE);
+                                        record.Status = WriteTagRecord.TagStatus.Verified;
+                                        record.ErrorCode = WriteTagRecord.TagError.Success;
                                         _CurrentTagEpc = null;
                                         EndTagWrite(record);
                                     }
@@ -1473,7 +1495,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                         }
                         // The record is stored back on every pass, including after EndTagWrite, so
                         // its final status is kept.
-                        mWriteTagMgr.UpdateTagRecord(record);
+                        mWriteTagMgr.UpsertTagRecord(record);
                     }
                 }
             }
@@ -1554,28 +1576,28 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         protected bool HandleTagWriteNewTag(RFIDTag TA)
         {
             bool RetVal = false;
-            WriteTagRecord record = WriteTagRecord.Create(TA.EPCData, TA.TagData, _TagDataToWrite);
+            WriteTagRecord record = new WriteTagRecord(TA.EPCData, TA.TagData, _TagDataToWrite);
             BayTag96 Tag96 = TA.EPCData as BayTag96;
 
             // A tag that already carries the requested EPC is reported complete without writing.
-            // Otherwise a write is attempted, and its record goes into W2K or Fail.
-            if (Tag96 != null && Tag96.Equals(record.NewEPC))
+            // Otherwise a write is attempted, and its record goes into WriteSuccess or WriteError.
+            if (Tag96 != null && Tag96.Equals(record.NewTag))
             {
-                record.CurrentStatus = WriteTagRecord.TagStatus.Complete;
+                record.Status = WriteTagRecord.TagStatus.Verified;
                 HandleCompletedTagWrite(record);
             }
-            else if (WriteEPC(record.DataToWrite, record.NewEPC.ToUShortArray()))
+            else if (WriteEPC(record.TIDAsBytes, record.NewTag.ToUShortArray()))
             {
-                record.CurrentStatus = WriteTagRecord.TagStatus.W2K;
+                record.Status = WriteTagRecord.TagStatus.WriteSuccess;
                 ReportTagWritten(record);
             }
             else
             {
-                record.CurrentStatus = WriteTagRecord.TagStatus.Fail;
+                record.Status = WriteTagRecord.TagStatus.WriteError;
                 ReportTagWriteFailed(record);
             }
 
-            mWriteTagMgr.AddOrUpdateTagRecord(record.Key, record);
+            mWriteTagMgr.UpsertTagRecord(record);
             // RetVal is never assigned, so this method always returns false.
             return RetVal;
         }
@@ -1642,7 +1664,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             {
                 WriteTagEvent(this, record);
             }
-            Log.AddEvent(LogLevel.INFO, "Tag Written “{0}”", record.ToString());
+            Log.AddEvent(LogLevel.Information, "Tag Written “{0}”", record.ToString());
         }
 
         /// <summary>
@@ -1660,7 +1682,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             _WriteTagEvent.Reset();
             _ProcessTimeOutTimer.Change(Timeout.Infinite, Timeout.Infinite);
             SetState(CtrlState.Idle);
-            Log.AddEvent(LogLevel.INFO, "Tag Write Response Caught “{0}”", record.ToString());
+            Log.AddEvent(LogLevel.Information, "Tag Write Response Caught “{0}”", record.ToString());
         }
 
 		private void RefreshReaderInformation()

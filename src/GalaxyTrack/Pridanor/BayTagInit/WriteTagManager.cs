@@ -40,7 +40,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
       catch (Exception ex)
       {
         // Failures are logged and swallowed, so callers cannot tell whether the upsert happened.
-        Logger.LogError(LogLevel.Error, "UpserTag error", ex.Message);
+        Log.AddEvent(LogLevel.Error, "UpserTag error {0}", ex.Message);
       }
     }
   }

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using RenleTro.Zebra.BarcodeEngine;
-using RenleTro.RFID.ThingMagic.C1G2;
-using RenleTro.GalaxyTrack.Pridanor.Core;
-using RenleTro.Logger;
+using NorthernApex.Zebra.BarcodeEngine;
+using NorthernApex.RFID.ThingMagic.C1G2;
+using NorthernApex.GalaxyTrack.Pridanor.Core;
+using NorthernApex.Logger;
 
 namespace GalaxyTrack.Pridanor.BayTagInit
 {
@@ -21,8 +21,8 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             {
                 // Waits up to 500 for the deregistration.
                 coreClient.DeregisterFromEvents(500);
-                coreClient.ConnectionStatusChange -= OnConnectionStatusChanged;
-                coreClient.AuthenticaionChange -= OnAuthenticationChanged;
+                coreClient.ConnectionStatusChanged -= OnConnectionStatusChanged;
+                coreClient.AuthenticationChanged -= OnAuthenticationChanged;
             }
             coreClient = null;
         }
@@ -70,7 +70,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     ReadingLabel.Text = string.Empty;
                     // Scanner comms are only allowed once sign-in has succeeded; activeScanner
                     // must already be set by a scanner arrival or this dereferences null.
-                    barcodeEngine.allowCommsWithLinea(activeScanner.scannerID);
+                    barcodeEngine.allowCommsWithLinea(activeScanner.ScannerID);
 
                     statusLabel.Text = string.Empty;
                     this.mainTabs.SelectedTab = mainTabPage;
@@ -101,7 +101,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             }
             catch (Exception ex)
             {
-                Logging.LogWritef(LogLevel.DEBUG, "Epic fail: FrmMxe {0} {1} PARSE ERROR: {2}", this.Handle, "MXE_MSG_FAILURE", ex);
+                Log.AddEvent(LogLevel.Debug, "Epic fail: FrmMxe {0} {1} PARSE ERROR: {2}", this.Handle, "MXE_MSG_FAILURE", ex);
             }
         }
 
@@ -130,25 +130,25 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 return;
             }
 
-            // Only ERROR re-enables actionButton here; the other statuses leave it as it is, and
-            // only VALID_LOCKED records a tag observation.
+            // Only WriteError re-enables actionButton here; the other statuses leave it as it is, and
+            // only Verified records a tag observation.
             switch (writeTagRecord.Status)
             {
-                case WriteTagRecord.TagStatus.ERROR:
-                    SetStatus(InfoLabel, string.Format("Operation Error: {0}", writeTagRecord.EPCID), Color.Red, Color.White);
+                case WriteTagRecord.TagStatus.WriteError:
+                    SetStatus(InfoLabel, string.Format("Operation Error: {0}", writeTagRecord.NewTag), Color.Red, Color.White);
                     actionButton.Enabled = true;
                     break;
-                case WriteTagRecord.TagStatus.UNEXPECTED_EPC:
-                    SetStatus(InfoLabel, string.Format("Expected {0} Found {1}", writeTagRecord.EPCID, writeTagRecord.Status), Color.White, Color.Red);
+                case WriteTagRecord.TagStatus.AlreadyEncodedTag:
+                    SetStatus(InfoLabel, string.Format("Expected {0} Found {1}", writeTagRecord.NewTag, writeTagRecord.Status), Color.White, Color.Red);
                     break;
-                case WriteTagRecord.TagStatus.NOT_FOUND:
+                case WriteTagRecord.TagStatus.Expired:
                     SetStatus(InfoLabel, string.Format("Operation Error: {0}", writeTagRecord.Status), Color.White, Color.Red);
                     break;
-                case WriteTagRecord.TagStatus.READ_ONLY:
+                case WriteTagRecord.TagStatus.Visibility:
                     SetStatus(InfoLabel, string.Format("Operation Error: {0}", writeTagRecord.Status), Color.White, Color.Red);
                     break;
-                case WriteTagRecord.TagStatus.VALID_LOCKED:
-                    SetStatus(InfoLabel, string.Format("Write and lock successful: {0}", writeTagRecord.EPCID), Color.White, Color.Green);
+                case WriteTagRecord.TagStatus.Verified:
+                    SetStatus(InfoLabel, string.Format("Write and lock successful: {0}", writeTagRecord.NewTag), Color.White, Color.Green);
 
                     WriteTagObservation(writeTagRecord);
                     break;
@@ -167,7 +167,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
             // The readers are stopped before the button is re-enabled so a new attempt does not
             // start while the previous one is still running.
-            rfidReader.StopRFReaders();
+            rfidReader.StopWriteTag();
             SetStatus(InfoLabel, "Timed out", Color.Red, Color.White);
             actionButton.Enabled = true;
         }
@@ -200,10 +200,10 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             // becomes the one used.
             activeScanner = scanner;
             // Only a scanner whose model number is exactly "TravelCase" is switched to cradle
-            // mode; the comparison is case-sensitive and throws if modelnumber is null.
-            if (scanner.modelnumber.Equals("TravelCase"))
+            // mode; the comparison is case-sensitive and throws if ModelNumber is null.
+            if (scanner.ModelNumber.Equals("TravelCase"))
                 barcodeEngine.useCurrentCradle(
-                    activeScanner.scannerID,
+                    activeScanner.ScannerID,
                     useUSBHostMode: USBHostMode.LINEAR_TYPE_A,
                     useApostropheHack: false,
                     useTildeHack: false);
@@ -218,14 +218,14 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 statusLabel.Text = string.Empty;
                 detailLabel.Text = string.Empty;
                 ReadingLabel.Text = string.Empty;
-                barcodeEngine.allowCommsWithLinea(activeScanner.scannerID);
+                barcodeEngine.allowCommsWithLinea(activeScanner.ScannerID);
                 InfoLabel.Text = string.Empty;
                 this.mainTabs.SelectedTab = mainTabPage;
             }
 
             // The format string has one placeholder for the serial number, so the GUID and the
             // connect state passed after it do not appear in the log.
-            Logging.LogWritef(LogLevel.DEBUG, string.Format("{0} - Connected to Galaxy Track: {1}", scanner.scannerID, scanner.serialnumber, scanner.GUID, arrived ? "Connected" : "Disconnected"));
+            Log.AddEvent(LogLevel.Debug, string.Format("{0} - Connected to Galaxy Track: {1}", scanner.ScannerID, scanner.serialnumber, scanner.GUID, arrived ? "Connected" : "Disconnected"));
         }
 
         private void OnMenuButtonClick(object sender, EventArgs e)

@@ -9,12 +9,13 @@ using App2;
 
 using GalaxyTrack.Pridanor.TagStructure;
 
-using RenleTro;
-using RenleTro.Zebra.BarcodeEngine;
-using RenleTro.RFID.ThingMagic;
-using RenleTro.RFID.ThingMagic.C1G2;
-using RenleTro.RFID.EPCglobal;
-using RenleTro.GalaxyTrack.Pridanor.Core;
+using NorthernApex;
+using NorthernApex.Zebra.BarcodeEngine;
+using NorthernApex.RFID.ThingMagic;
+using NorthernApex.RFID.ThingMagic.C1G2;
+using NorthernApex.RFID.EPCglobal;
+using NorthernApex.Logger;
+using NorthernApex.GalaxyTrack.Pridanor.Core;
 
 namespace GalaxyTrack.Pridanor.BayTagInit
 {
@@ -25,7 +26,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
             // The options dialog opens only after the configured password check passes; a failed
             // check leaves all settings and the reader untouched.
-            bool authorized = this.CheckPassword(Properties.Settings.Default.OptionsPassword);
+            bool authorized = this.CheckPassword(App.Configuration.Password);
             if (!authorized)
             {
                 return;
@@ -39,10 +40,10 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 // Settings are captured before the dialog so that afterwards only the values the
                 // user actually changed are pushed to the reader, the timer and the service
                 // connection.
-                double currentReadPower = Properties.Settings.Default.ReadPower;
-                string currentCoreAddress = Properties.Settings.Default.CoreAddress;
-                string currentStationName = Properties.Settings.Default.StationName;
-                double currentPollInterval = Properties.Settings.Default.PollInterval;
+                double currentReadPower = App.Configuration.TxPower_dBm;
+                string currentCoreAddress = App.Configuration.CoreIPAdrs;
+                string currentStationName = App.Configuration.InstalledResourceCode;
+                double currentPollInterval = App.Configuration.WriteSuccessScreenClear_Seconds;
 
                 options.ShowDialog();
 
@@ -51,9 +52,9 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 {
                     // The reader is also dropped when the form is no longer created, so it is not
                     // left connected to a closing window.
-                    if (!this.Created || this.rfidReader.PortName != Properties.Settings.Default.ReaderPort)
+                    if (!this.Created || this.rfidReader.SerialNumber != App.Configuration.RFIDSerialNumber)
                     {
-                        this.rfidReader.Disconnect(1000);
+                        this.rfidReader.Stop(1000);
                     }
                 }
 
@@ -61,24 +62,24 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 // on the port now in settings.
                 if (!this.rfidReader.IsConnected)
                 {
-                    this.rfidReader.PortName = Properties.Settings.Default.ReaderPort;
-                    this.rfidReader.Connect();
+                    this.rfidReader.SerialNumber = App.Configuration.RFIDSerialNumber;
+                    this.rfidReader.Start();
                 }
 
-                if (currentReadPower != Properties.Settings.Default.ReadPower)
+                if (currentReadPower != App.Configuration.TxPower_dBm)
                 {
-                    this.rfidReader.ReadPower = Properties.Settings.Default.ReadPower;
+                    this.rfidReader.TxPower = App.Configuration.TxPower_dBm;
                 }
 
-                if (currentPollInterval != Properties.Settings.Default.PollInterval)
+                if (currentPollInterval != App.Configuration.WriteSuccessScreenClear_Seconds)
                 {
                     // PollInterval is stored in seconds and the timer takes milliseconds, e.g. 2.5
                     // becomes 2500; the cast drops fractions of a millisecond.
-                    this.PollTimer.Interval = (int)(Properties.Settings.Default.PollInterval * 1000);
+                    this.PollTimer.Interval = (int)(App.Configuration.WriteSuccessScreenClear_Seconds * 1000);
                 }
 
-                if (Properties.Settings.Default.CoreAddress != currentCoreAddress ||
-                    Properties.Settings.Default.StationName != currentStationName)
+                if (App.Configuration.CoreIPAdrs != currentCoreAddress ||
+                    App.Configuration.InstalledResourceCode != currentStationName)
                 {
                     // The service connection is rebuilt when either the address or the station
                     // name changed, since both identify this station to the service.
@@ -104,7 +105,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
             // The scanner is re-enabled here because it is switched off while a scanned bay is
             // being written to a tag.
-            this.barcodeEngine.EnableScanner(this.activeScanner.Id);
+            this.barcodeEngine.EnableScanner(this.activeScanner.ScannerID);
             this.detailLabel.Text = null;
             this.ReadingLabel.Text = null;
             this.ErrorLabel.Text = "";
@@ -117,17 +118,17 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         {
 
             // Needs a bay from a prior scan; currentTag is null after a reset or an empty scan.
-            BayTag96 tag = new BayTag96(BayTag96.FilterValues.Bay, this.currentTag.Lot, this.currentTag.ClinicCode, this.currentTag.Bay, this.currentTag.Location);
+            BayTag96 tag = new BayTag96(BayTag96.FilterValues.Bay, this.currentTag.Warehouse, this.currentTag.Aisle, this.currentTag.Bay, this.currentTag.AntennaConfig);
 
             this.SetStatus(this.InfoLabel, "Waiting...", Color.Yellow, Color.Black);
 
-            this.rfidReader.ClearTags();
+            this.rfidReader.ClearWriteTagBuffer();
             // ReadTimeout is in seconds and WriteTag takes milliseconds.
-            this.rfidReader.WriteTag((int)(Properties.Settings.Default.ReadTimeout * 1000), tag);
+            this.rfidReader.StartWriteTag((int)(App.Configuration.RFIDWriteTimeout_Seconds * 1000), tag);
 
         }
 
-        private void OnBarcodeScanned(RenleTro.Zebra.BarcodeEngine.BarcodeScanData barcodeScanData)
+        private void OnBarcodeScanned(NorthernApex.Zebra.BarcodeEngine.BarcodeScanData barcodeScanData)
         {
 
             this.detailLabel.Text = null;
@@ -146,10 +147,10 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             {
                 this.detailLabel.Text = data;
                 this.currentTag = new TagLocation(data);
-                this.ReadingLabel.Text = string.Concat(currentTag.Lot, ", ", currentTag.ClinicCode, ", ", currentTag.Bay);
+                this.ReadingLabel.Text = string.Concat(currentTag.Warehouse, ", ", currentTag.Aisle, ", ", currentTag.Bay);
 
                 // On a failed lookup the scanner stays enabled so the bay can be scanned again.
-                if (!this.coreClient.GetLocations(currentTag.Lot, currentTag.ClinicCode, currentTag.Bay, ref clientResponse))
+                if (!this.coreClient.GetLocations(currentTag.Warehouse, currentTag.Aisle, currentTag.Bay, ref clientResponse))
                 {
                     this.ErrorLabel.Text = string.Format(@"{0}", this.coreClient.LastError);
                     return;
@@ -163,13 +164,13 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
             // Scanning is paused from here until the tag is written or the user declines, so a
             // second scan cannot replace currentTag mid-write.
-            this.barcodeEngine.DisableScanner(this.activeScanner.Id);
+            this.barcodeEngine.DisableScanner(this.activeScanner.ScannerID);
 
             if (clientResponse.LocationCnt > 0)
             {
                 if (MessageBox.Show("Location does not exist, create this location?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly) != DialogResult.Yes)
                 {
-                    this.barcodeEngine.EnableScanner(this.activeScanner.Id);
+                    this.barcodeEngine.EnableScanner(this.activeScanner.ScannerID);
                     return;
                 }
             }
@@ -199,13 +200,13 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             // Settings are loaded first so the DebugLogging flag read below is current.
             this.GetConfigSettings();
 
-            RenleTro.Logger.LogLevel logLevel = RenleTro.Logger.LogLevel.Error;
-            if (Properties.Settings.Default.DebugLogging)
+            NorthernApex.Logger.LogLevel logLevel = NorthernApex.Logger.LogLevel.Error;
+            if (App.Configuration.VerboseLoggingEnabled)
             {
-                logLevel = RenleTro.Logger.LogLevel.Information;
+                logLevel = NorthernApex.Logger.LogLevel.Information;
             }
 
-            RenleTro.Logger.Register(RenleTro.Logger.TraceListener.ToLogLevel(logLevel));
+            Log.Register(logLevel);
         }
 
         #region Reader Events
@@ -231,14 +232,14 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
             // Inventory is stopped before the write so the reader is not scanning and writing at
             // once.
-            this.rfidReader.StopInventory(1000);
+            this.rfidReader.StopInventoryWithWait(1000);
 
             this.lastRfidTag = tags[0];
 
-            this.TagDetailsLabel.Text = string.Concat(this.lastRfidTag.TID, ", ", this.lastRfidTag.EPC);
+            this.TagDetailsLabel.Text = string.Concat(this.lastRfidTag.TID, ", ", this.lastRfidTag.EPCString);
 
             LocationListResponse clientResponse = null;
-            if (this.coreClient.GetLocationsByEpc(this.lastRfidTag.EPC, ref clientResponse) && clientResponse.LocationCnt > 0)
+            if (this.coreClient.GetLocationsByEpc(this.lastRfidTag.EPCString, ref clientResponse) && clientResponse.LocationCnt > 0)
             {
                 if (MessageBox.Show("Cannot resolve this tag against the database, would you like to create a record?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly) != DialogResult.Yes)
                 {
@@ -247,7 +248,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     this.lastRfidTag = null;  // reset
                     this.currentTag = null;
 
-                    this.barcodeEngine.EnableScanner(this.activeScanner.Id);
+                    this.barcodeEngine.EnableScanner(this.activeScanner.ScannerID);
                     this.detailLabel.Text = null;
                     this.ErrorLabel.Text = "";
                     this.ReadingLabel.Text = null;
@@ -258,19 +259,19 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 }
             }
 
-            BayTag96 tag = new BayTag96(BayTag96.FilterValues.Bay, this.currentTag.Lot, this.currentTag.ClinicCode, this.currentTag.Bay, this.currentTag.Location);
+            BayTag96 tag = new BayTag96(BayTag96.FilterValues.Bay, this.currentTag.Warehouse, this.currentTag.Aisle, this.currentTag.Bay, this.currentTag.AntennaConfig);
 
-            this.rfidReader.ClearTags();
+            this.rfidReader.ClearWriteTagBuffer();
             // ClearTags runs first so tags from the inventory just stopped are not carried into
             // the write.
-            this.rfidReader.WriteTag((int)(Properties.Settings.Default.ReadTimeout * 1000), tag);
+            this.rfidReader.StartWriteTag((int)(App.Configuration.RFIDWriteTimeout_Seconds * 1000), tag);
 
         }
 
         private void WriteTagObservation(WriteTagRecord writeTagRecord)
         {
 
-            ObservationLocation observationLocation = new ObservationLocation(Environment.MachineName, writeTagRecord.EPC, ObservationLocation.ObservationType.Initialization, writeTagRecord.Status);
+            ObservationLocation observationLocation = new ObservationLocation(Environment.MachineName, writeTagRecord.NewTag, ObservationLocation.ObservationType.Initialization, writeTagRecord.Status);
 
             CoreResponse response = null;
             if (this.coreClient.SubmitObservation(observationLocation, ref response))

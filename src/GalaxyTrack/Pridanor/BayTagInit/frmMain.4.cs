@@ -85,6 +85,14 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			return flag;
 		}
 
+		/// <summary>
+		/// Reads the settings file again, so that changes made to it since the start take effect.
+		/// </summary>
+		private void GetConfigSettings()
+		{
+			App.Configuration.Read();
+		}
+
 		private void OnFormLoad(object sender, EventArgs e)
 		{
 			// Polling stays off while labels and the tab are reset.

@@ -5,17 +5,18 @@ using System.Windows.Forms;
 
 using Westwind.Utilities;
 
-using RenleTro;
-using RenleTro.Logger;
-using RenleTro.Threading;
-using RenleTro.FTDI;
-using RenleTro.Zebra.BarcodeEngine;
-using RenleTro.RFID.EPCglobal;
-using RenleTro.RFID.ThingMagic;
-using RenleTro.RFID.ThingMagic.C1G2;
-using RenleTro.GalaxyTrack.Pridanor.Core;
+using NorthernApex;
+using NorthernApex.Logger;
+using NorthernApex.Threading;
+using NorthernApex.FTDI;
+using NorthernApex.Zebra.BarcodeEngine;
+using NorthernApex.RFID.EPCglobal;
+using NorthernApex.RFID.ThingMagic;
+using NorthernApex.RFID.ThingMagic.C1G2;
+using NorthernApex.GalaxyTrack.Pridanor.Core;
 
 using GalaxyTrack.Pridanor.TagStructure;
+using GalaxyTrack.Pridanor.BayTagInit.Properties;
 
 using App2;
 
@@ -109,7 +110,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     return false;
                 }
 
-                return this.rfidReader.Connected;
+                return this.rfidReader.IsConnected;
             }
         }
         public bool CoreConnected
@@ -121,7 +122,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     return false;
                 }
 
-                return this.coreClient.Connected;
+                return this.coreClient.IsConnected;
             }
         }
         public bool BarcodeConnected
@@ -153,7 +154,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
             try
             {
-                this.loadingLabel.Text          = string.Format("Version: {0} ({1})", RenleTro.Services.GetVersion());
+                this.loadingLabel.Text          = string.Format("Version: {0} ({1})", NorthernApex.Services.GetVersion());
 
                 // Status displays are refreshed before any device is connected, so they start out
                 // showing the disconnected state.
@@ -165,16 +166,16 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
                 // Reads the last used reader address. When one exists, it is copied into
                 // ReaderAddress and the settings are written back.
-                bool found = Settings.LastReaderAddress(out this.readerAddress);
+                bool found = MxeControl.DetectUSBReader(out this.readerAddress);
                 if (!string.IsNullOrEmpty(this.readerAddress))
                 {
-                    Settings.Default.ReaderAddress      = this.readerAddress;
-                    bool saved = Settings.Default.Write();
+                    App.Configuration.RFIDSerialNumber = this.readerAddress;
+                    bool saved = App.Configuration.Write();
                 }
 
                 // PollInterval is in seconds and the timer takes milliseconds. For example, 0.5
                 // becomes 500 and 2 becomes 2000. The cast truncates, so 0.0015 becomes 1.
-                this.PollTimer.Interval = (int)(Settings.Default.PollInterval * 1000.0);
+                this.PollTimer.Interval = (int)(App.Configuration.WriteSuccessScreenClear_Seconds * 1000.0);
 
                 // The barcode scanner is connected before the RFID reader. ConnectRfid needs
                 // readerAddress, which is set just above.
@@ -183,7 +184,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             }
             catch (Exception ex)
             {
-                RenleTro.IO.WriteLog(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "OnLoad", ex);
+                Log.AddEvent(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "OnLoad", ex);
             }
         }
         protected override void OnFormClosing(FormClosingEventArgs e)
@@ -229,15 +230,14 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 // RFIDReady then stays false, and so does AppReady.
                 if (!string.IsNullOrEmpty(this.readerAddress))
                 {
-                    this.rfidReader.ReaderAddress = this.readerAddress;
-                    this.rfidReader.ReadAntennas = Settings.Default.ReadAntennas;
-                    this.rfidReader.WriteAntennas = Antennas.Antenna1;
+                    this.rfidReader.SerialNumber = this.readerAddress;
+                    this.rfidReader.Antenna = Antennas.Antenna1;
                     this.rfidReader.Start();
                 }
             }
             catch (Exception ex)
             {
-                RenleTro.IO.WriteLog(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "OpenReader", ex);
+                Log.AddEvent(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "OpenReader", ex);
             }
         }
         private void DisconnectRfid()
@@ -260,7 +260,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             }
             catch (Exception ex)
             {
-                RenleTro.IO.WriteLog(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "CloseReader", ex);
+                Log.AddEvent(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "CloseReader", ex);
             }
         }
         private void ConnectBarcode()        // Create and attach event handlers to the barcode scanner.
@@ -299,7 +299,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             }
             catch (Exception ex)
             {
-                RenleTro.IO.WriteErrorLog(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "CreateScanner", ex);
+                Log.AddEvent(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "CreateScanner", ex);
             }
         }
         private void DisconnectBarcode()
@@ -316,7 +316,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             }
             catch (Exception ex)
             {
-                RenleTro.IO.WriteErrorLog(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "CloseScanner", ex);
+                Log.AddEvent(LogLevel.Exception, "{0} ({1}): {2}", this.Name, "CloseScanner", ex);
             }
         }
 
@@ -328,7 +328,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             {
                 // Uses rfidReader.ReaderAddress, so rfidReader must already exist when this is
                 // called.
-                coreClient = new CoreClientControl(Settings.Default.CoreServer, Settings.Default.CorePort, rfidReader.ReaderAddress);
+                coreClient = new CoreClientControl(App.Configuration.CoreIPAdrs, App.Configuration.CorePort, rfidReader.SerialNumber);
 
                 this.coreClient.ConnectionStatusChanged += new CoreClientControl.ConnectionStatusChangedDelegate(this.OnConnectionStatusChanged);
                 this.coreClient.AuthenticationChanged   += new CoreClientControl.AuthenticationChangedDelegate(this.OnAuthenticationChanged);
@@ -339,7 +339,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             }
             else
             {
-                this.coreClient.Reconnect(Settings.Default.CoreServer, Settings.Default.CorePort, rfidReader.ReaderAddress);
+                this.coreClient.Reconnect(App.Configuration.CoreIPAdrs, App.Configuration.CorePort, rfidReader.SerialNumber);
             }
         }
         #endregion Private Methods

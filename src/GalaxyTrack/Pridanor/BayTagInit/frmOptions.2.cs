@@ -57,15 +57,15 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
         private void SaveSettings()
         {
-            PridanorGlobal.Settings.ServerAddress = serverAddressBox.Text;
-            PridanorGlobal.Settings.LogFolder = logFolderTextBox.Text;
+            App.Configuration.ServerAddress = serverAddressBox.Text;
+            App.Configuration.LogFolder = logFolderTextBox.Text;
             // int.Parse throws FormatException on non-numeric text and OverflowException outside
             // the Int32 range, so this relies on the validator having accepted the box.
-            PridanorGlobal.Settings.Port = int.Parse(portTextBox.Text);
-            PridanorGlobal.Settings.Host = int.Parse(hostTextBox.Text);
-            PridanorGlobal.Settings.Device = deviceComboBox.Text;
-            PridanorGlobal.Settings.Interval = int.Parse(intervalBox.Text);
-            bool saved = PridanorGlobal.Settings.Save();
+            App.Configuration.Port = int.Parse(portTextBox.Text);
+            App.Configuration.Host = int.Parse(hostTextBox.Text);
+            App.Configuration.RFIDSerialNumber = deviceComboBox.Text;
+            App.Configuration.Interval = int.Parse(intervalBox.Text);
+            bool saved = App.Configuration.Write();
         }
 
         private void ShowTabForButton(Button button)
@@ -108,6 +108,26 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 }
 
                 logNoteLabel.Text = StringTable.GetString(4775);
+            }
+        }
+
+        /// <summary>
+        /// Makes the text boxes under parent read-only, and disables its buttons, check boxes and lists,
+        /// or undoes both.
+        /// </summary>
+        private void SetControlsReadOnly(Control parent, bool readOnly)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control is TextBoxBase)
+                {
+                    ((TextBoxBase)control).ReadOnly = readOnly;
+                }
+                else if (control is ButtonBase || control is ListControl)
+                {
+                    control.Enabled = !readOnly;
+                }
+                SetControlsReadOnly(control, readOnly);
             }
         }
 

@@ -103,7 +103,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			this.mxeControl = MxeCtrl;
 
 			// The reveal button is shown only at Developer access level or above.
-			this.revealButton.Visible = (Properties.Settings.Default.Access >= (int)NorthernApex.Security.UserLevel.Developer);
+			this.revealButton.Visible = (App.Configuration.Access >= (int)NorthernApex.Security.UserLevel.Developer);
 
 			// The status and info labels start blank so no designer text shows before an action
 			// fills them.
@@ -233,7 +233,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			// This runs after the device list is built in OnLoad, so it can find the stored
 			// serial. If that serial is not attached, FindStringExact returns -1 and the selection
 			// is cleared.
-			this.deviceComboBox.SelectedIndex = this.deviceComboBox.FindStringExact(App.Configuration.DeviceSerialNumber);
+			this.deviceComboBox.SelectedIndex = this.deviceComboBox.FindStringExact(App.Configuration.RFIDSerialNumber);
 
 			// Without an MxeControl, the interval limits and the enable check box's state and
 			// visibility come from the binary resource. With one, the limits come from the

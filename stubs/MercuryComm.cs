@@ -15,7 +15,7 @@ using NorthernApex.Utility;
 
 namespace NorthernApex.RFID.ThingMagic
 {
-    public enum RegionCodes { UNSPEC, NA, EU }
+    public enum RegionCodes { UNSPEC, NA }
     public enum ReaderConfigCode { RESTORE_FACTORY_SETTINGS, SET_POWER_MODE_FULL }
     public enum ProtocolValue { TAG_OP_PROTOCOL_GEN2 }
     public enum ProtocolParam { GEN2_SESSION, GEN2_Q, GEN2_TARGET, GEN2_TAG_ENCODING }
@@ -291,7 +291,7 @@ namespace NorthernApex.RFID.ThingMagic.C1G2
 
     public enum Session { S0, S1, S2, S3 }
     public enum Target { A, B }
-    public enum MemoryBank { RESERVED, EPC, TID, USER }
+    public enum MemoryBank { RESERVED, EPC, TID }
     public enum SelectContents { GEN2_USER_MEMORY }
     public enum AccessStatus { SUCCESS }
     public enum ErrorCodes { NO_ERROR }

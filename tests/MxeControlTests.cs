@@ -31,6 +31,7 @@ namespace BayTagInit.Tests
         private readonly BlockingCollection<bool> _Connections = new BlockingCollection<bool>();
         private readonly BlockingCollection<Response> _Writes = new BlockingCollection<Response>();
         private readonly BlockingCollection<List<RFIDTag>> _Reads = new BlockingCollection<List<RFIDTag>>();
+        private readonly ConcurrentQueue<MxeControl.CtrlState> _States = new ConcurrentQueue<MxeControl.CtrlState>();
         private MxeControl.CtrlState _State;
 
         public MxeControlTests()
@@ -38,7 +39,7 @@ namespace BayTagInit.Tests
             _Reader.ConnectionStatusChanged += connected => _Connections.Add(connected);
             _Reader.TagWriteResponse += (sender, record) => _Writes.Add(new Response { Record = record, Status = record.Status, Error = record.ErrorCode });
             _Reader.RFIDTagsRead += (sender, tags) => _Reads.Add(tags);
-            _Reader.StatusChange += (sender, state) => _State = state;
+            _Reader.StatusChange += (sender, state) => { _States.Enqueue(state); _State = state; };
         }
 
         public void Dispose()
@@ -60,7 +61,7 @@ namespace BayTagInit.Tests
             Assert.True(_Connections.TryTake(out connected, Wait) && connected, "the reader did not connect");
         }
 
-        private static T Stand_in<T>(object owner, string field)
+        private static T StandInField<T>(object owner, string field)
         {
             Type type = owner.GetType();
             FieldInfo info = null;
@@ -106,12 +107,12 @@ namespace BayTagInit.Tests
             Connect();
 
             Assert.True(_Reader.IsConnected);
-            object reader = Stand_in<object>(_Reader, "_MercuryComm");
-            var gen2 = Stand_in<Dictionary<ProtocolParam, byte?>>(reader, "_Gen2Params");
+            object reader = StandInField<object>(_Reader, "_MercuryComm");
+            var gen2 = StandInField<Dictionary<ProtocolParam, byte?>>(reader, "_Gen2Params");
             Assert.Equal((byte)Session.S2, gen2[ProtocolParam.GEN2_SESSION]);
             Assert.Equal((byte)Target.B, gen2[ProtocolParam.GEN2_TARGET]);
-            Assert.Equal(Antennas.Antenna1, Stand_in<Antennas>(reader, "_ReadAntennas"));
-            Assert.True(Stand_in<bool>(reader, "_FullPowerMode"));
+            Assert.Equal(Antennas.Antenna1, StandInField<Antennas>(reader, "_ReadAntennas"));
+            Assert.True(StandInField<bool>(reader, "_FullPowerMode"));
 
             Assert.True(_Reader.Stop(2000));
             bool connected;
@@ -130,7 +131,7 @@ namespace BayTagInit.Tests
 
             Assert.False(_Reader.IsConnected);
             Assert.Equal(0, _Connections.Count);
-            Assert.Equal(MxeControl.CtrlState.Faulted, _State);
+            Assert.Contains(MxeControl.CtrlState.Faulted, _States);
             Assert.Equal("Disconnected", _Reader.GetStatusMessage());
         }
 

@@ -78,7 +78,7 @@ namespace NorthernApex.GalaxyTrack.Pridanor.Core
 
         public bool IsConnected { get; private set; }
 
-        /// <summary>0 stopped, 1 connecting, 2 connected.</summary>
+        /// <summary>0 stopped, 2 connected: the in-process server connects at once, so 1 (connecting) is never seen.</summary>
         public int ReaderState { get; private set; }
 
         public string StatusMessage { get; private set; }
@@ -158,7 +158,6 @@ namespace NorthernApex.GalaxyTrack.Pridanor.Core
 
         private void Connect()
         {
-            ReaderState = 1;
             StatusMessage = string.Format("{0}:{1}", _Server, _Port);
             IsConnected = true;
             ReaderState = 2;

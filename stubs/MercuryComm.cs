@@ -235,8 +235,9 @@ namespace NorthernApex.RFID.ThingMagic
                 return false;
             }
             string[] lines = File.ReadAllLines(_Path);
+            string[][] fields = lines.Select(Fields).ToArray();
             int[] selected = Enumerable.Range(0, lines.Length)
-                .Where(i => Fields(lines[i]) != null && Filter.Matches(Words(Fields(lines[i])[1])))
+                .Where(i => fields[i] != null && Filter.Matches(Words(fields[i][1])))
                 .ToArray();
             // Only the EPC bank is held; its words 0 and 1 are the CRC and the PC, the EPC starts at word 2.
             if (Bank != MemoryBank.EPC || Address < 2 || selected.Length != 1)
@@ -245,7 +246,7 @@ namespace NorthernApex.RFID.ThingMagic
                 return false;
             }
             string line = lines[selected[0]].TrimStart();
-            string oldEpc = Fields(line)[0];
+            string oldEpc = fields[selected[0]][0];
             List<ushort> epc = Words(oldEpc).ToList();
             int start = (int)Address - 2;
             while (epc.Count < start + Data.Length)

@@ -103,6 +103,7 @@ namespace BayTagInit.Tests
             _Reader.Gen2Session = Session.S2;
             _Reader.Gen2Target = Target.B;
             _Reader.Antenna = Antennas.Antenna1;
+            _Reader.TxPower = 21.5;
 
             Connect();
 
@@ -112,6 +113,7 @@ namespace BayTagInit.Tests
             Assert.Equal((byte)Session.S2, gen2[ProtocolParam.GEN2_SESSION]);
             Assert.Equal((byte)Target.B, gen2[ProtocolParam.GEN2_TARGET]);
             Assert.Equal(Antennas.Antenna1, StandInField<Antennas>(reader, "_ReadAntennas"));
+            Assert.Equal(2150, StandInField<ushort>(reader, "_ReadPower"));
             Assert.True(StandInField<bool>(reader, "_FullPowerMode"));
 
             Assert.True(_Reader.Stop(2000));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -41,17 +42,17 @@ namespace BayTagInit.Tests
             return config;
         }
 
-        /// <summary>Runs the action, closing every message box that it shows; gives the number closed.</summary>
-        private static int ClosingMessageBoxes(Action action)
+        /// <summary>Runs the action, closing every message box that it shows; gives their captions.</summary>
+        private static List<string> ClosingMessageBoxes(Action action)
         {
-            int closed = 0;
+            var closed = new List<string>();
             using (var timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (sender, e) =>
                 {
                     foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
                     {
-                        closed++;
+                        closed.Add(box.Text);
                         box.Close();
                     }
                 };
@@ -150,12 +151,12 @@ namespace BayTagInit.Tests
             {
                 options.highTextBox.Text = "wrong";
                 options.lowTextBox.Text = options.confirmAlertTextBox.Text = "new";
-                Assert.Equal(1, ClosingMessageBoxes(() => Click(options.testAlertButton)));
+                Assert.Equal(new[] { "Incorrect Password" }, ClosingMessageBoxes(() => Click(options.testAlertButton)));
                 Assert.Equal("old", App.Configuration.Password);
 
                 options.highTextBox.Text = "old";
                 options.confirmAlertTextBox.Text = "other";
-                Assert.Equal(1, ClosingMessageBoxes(() => Click(options.testAlertButton)));
+                Assert.Equal(new[] { "Confirmation" }, ClosingMessageBoxes(() => Click(options.testAlertButton)));
                 Assert.Equal("old", App.Configuration.Password);
 
                 options.confirmAlertTextBox.Text = "new";

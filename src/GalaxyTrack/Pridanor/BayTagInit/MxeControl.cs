@@ -618,6 +618,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         public bool StopReadTagWithWait(int Timeout_ms)
         {
             bool RetVal = false;
+            _ReadTagStopped.Reset();
             StopReadTag();
             if (false == _ReadTagStopped.WaitOne(Timeout_ms, false))
             {
@@ -655,9 +656,10 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         public bool StopInventoryWithWait(int Timeout_ms)
         {
             bool RetVal = false;
+            // The read and inventory stops share _ReadTagStopped. A signal left by an earlier
+            // non-blocking stop is cleared, so only this stop can satisfy the wait.
+            _ReadTagStopped.Reset();
             StopInventory();
-            // The read and inventory stops share _ReadTagStopped. This AutoResetEvent releases a
-            // single waiter, and a signal left unconsumed can satisfy a later wait.
             if (false == _ReadTagStopped.WaitOne(Timeout_ms, false))
             {
                 Log.AddEvent(LogLevel.Error, "StopInventoryWithWait : Still running after timeout");
@@ -708,6 +710,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         {
             bool RetVal = false;
 
+            _WriteTagStopped.Reset();
             StopWriteTag();
             // _WriteTagStopped is set by the WriteTagStop handler, which can block for up to 1000
             // ms. A Timeout_ms below that value can report a failure even though the stop goes
@@ -1007,6 +1010,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 }
 
                 IsIdle = true;
+                SetState(CtrlState.Idle);
             }
             else
             {
@@ -1161,7 +1165,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         {
             bool RetVal = false;
             // The (ushort) cast truncates, and a negative product would wrap around. TxPower is
-            // clamped by LimitTxPower only when it is set through the property.
+            // clamped by LimitTxPower only when it is set through the property while a reader exists.
             RetVal = _MercuryComm.SetReadTxPower((ushort)(_TxPower_dBm * 100));
 
             if(RetVal)
@@ -1199,8 +1203,12 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         /// <param name="XpowerDbm">ref the Tx power level in dBm</param>
         private void LimitTxPower(ref double XpowerDbm)
         {
-            // Each comparison asks the reader for its limit. Reading TxPower's setter before a
-            // connection exists dereferences a null _MercuryComm.
+            // Each comparison asks the reader for its limit. Before the first connection there is
+            // no reader to ask, and the value is kept as given.
+            if (_MercuryComm == null)
+            {
+                return;
+            }
             if (XpowerDbm < MinTxPower_dBm)
             {
                 XpowerDbm = MinTxPower_dBm;
@@ -1435,7 +1443,8 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                         }
 
                         record = mWriteTagMgr[TagTid];
-                        _CurrentTagEpc = TagTid;
+                        // A tag that HandleTagWriteNewTag found already written has ended its job.
+                        _CurrentTagEpc = record.Status == WriteTagRecord.TagStatus.Verified ? null : TagTid;
 
                         if (!ErrorOccurred)
                         {

@@ -139,7 +139,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     actionButton.Enabled = true;
                     break;
                 case WriteTagRecord.TagStatus.AlreadyEncodedTag:
-                    SetStatus(InfoLabel, string.Format("Expected {0} Found {1}", writeTagRecord.NewTag, writeTagRecord.Status), Color.White, Color.Red);
+                    SetStatus(InfoLabel, string.Format("Expected {0} Found {1}", writeTagRecord.NewTag, writeTagRecord.OriginalTag), Color.White, Color.Red);
                     break;
                 case WriteTagRecord.TagStatus.Expired:
                     SetStatus(InfoLabel, string.Format("Operation Error: {0}", writeTagRecord.Status), Color.White, Color.Red);

@@ -166,7 +166,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             // second scan cannot replace currentTag mid-write.
             this.barcodeEngine.DisableScanner(this.activeScanner.ScannerID);
 
-            if (clientResponse.LocationCnt > 0)
+            if (clientResponse.LocationCnt == 0)
             {
                 if (MessageBox.Show("Location does not exist, create this location?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly) != DialogResult.Yes)
                 {
@@ -239,7 +239,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             this.TagDetailsLabel.Text = string.Concat(this.lastRfidTag.TID, ", ", this.lastRfidTag.EPCString);
 
             LocationListResponse clientResponse = null;
-            if (this.coreClient.GetLocationsByEpc(this.lastRfidTag.EPCString, ref clientResponse) && clientResponse.LocationCnt > 0)
+            if (this.coreClient.GetLocationsByEpc(this.lastRfidTag.EPCString, ref clientResponse) && clientResponse.LocationCnt == 0)
             {
                 if (MessageBox.Show("Cannot resolve this tag against the database, would you like to create a record?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly) != DialogResult.Yes)
                 {

@@ -35,6 +35,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 DialogResult dialogResult = MessageBox.Show("You must enter a default bin Qty.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                 mainTabs.SelectedTab = mainTabs.TabPages["New Tag Preset"];
                 portTextBox.Focus();
+                return false;
             }
 
             if (!validator.Validate(hostTextBox))
@@ -42,6 +43,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 DialogResult dialogResult = MessageBox.Show("You must enter a Read timeout.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                 mainTabs.SelectedTab = mainTabs.TabPages["New Tag Preset"];
                 hostTextBox.Focus();
+                return false;
             }
 
             if (!validator.Validate(intervalBox))

@@ -190,7 +190,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
 			}
 
-			MessageBoxEx.Show("You are changing the serial number of the FTDI IC. Do you want to continue?", "Confirmation", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2, 0);
+			MessageBoxEx.Show("Invalid Password", "Incorrect Password", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, 0);
 
 		}
 

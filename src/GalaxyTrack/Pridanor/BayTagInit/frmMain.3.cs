@@ -73,7 +73,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
                 if (currentPollInterval != App.Configuration.WriteSuccessScreenClear_Seconds)
                 {
-                    // PollInterval is stored in seconds and the timer takes milliseconds, e.g. 2.5
+                    // WriteSuccessScreenClear_Seconds is stored in seconds and the timer takes milliseconds, e.g. 2.5
                     // becomes 2500; the cast drops fractions of a millisecond.
                     this.PollTimer.Interval = (int)(App.Configuration.WriteSuccessScreenClear_Seconds * 1000);
                 }
@@ -123,7 +123,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             this.SetStatus(this.InfoLabel, "Waiting...", Color.Yellow, Color.Black);
 
             this.rfidReader.ClearWriteTagBuffer();
-            // ReadTimeout is in seconds and WriteTag takes milliseconds.
+            // RFIDWriteTimeout_Seconds is in seconds and StartWriteTag takes milliseconds.
             this.rfidReader.StartWriteTag((int)(App.Configuration.RFIDWriteTimeout_Seconds * 1000), tag);
 
         }
@@ -197,7 +197,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         public void SetLoggingLevel()
         {
 
-            // Settings are loaded first so the DebugLogging flag read below is current.
+            // Settings are loaded first so the VerboseLoggingEnabled flag read below is current.
             this.GetConfigSettings();
 
             NorthernApex.Logger.LogLevel logLevel = NorthernApex.Logger.LogLevel.Error;
@@ -262,7 +262,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             BayTag96 tag = new BayTag96(BayTag96.FilterValues.Bay, this.currentTag.Warehouse, this.currentTag.Aisle, this.currentTag.Bay, this.currentTag.AntennaConfig);
 
             this.rfidReader.ClearWriteTagBuffer();
-            // ClearTags runs first so tags from the inventory just stopped are not carried into
+            // ClearWriteTagBuffer runs first so tags from the inventory just stopped are not carried into
             // the write.
             this.rfidReader.StartWriteTag((int)(App.Configuration.RFIDWriteTimeout_Seconds * 1000), tag);
 

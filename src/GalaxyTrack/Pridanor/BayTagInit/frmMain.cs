@@ -165,7 +165,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 this.statusLabel.Text           = Resources.Version;
 
                 // Reads the last used reader address. When one exists, it is copied into
-                // ReaderAddress and the settings are written back.
+                // RFIDSerialNumber and the settings are written back.
                 bool found = MxeControl.DetectUSBReader(out this.readerAddress);
                 if (!string.IsNullOrEmpty(this.readerAddress))
                 {
@@ -173,7 +173,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     bool saved = App.Configuration.Write();
                 }
 
-                // PollInterval is in seconds and the timer takes milliseconds. For example, 0.5
+                // WriteSuccessScreenClear_Seconds is in seconds and the timer takes milliseconds. For example, 0.5
                 // becomes 500 and 2 becomes 2000. The cast truncates, so 0.0015 becomes 1.
                 this.PollTimer.Interval = (int)(App.Configuration.WriteSuccessScreenClear_Seconds * 1000.0);
 
@@ -326,7 +326,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             // client using the current settings.
             if (coreClient == null)
             {
-                // Uses rfidReader.ReaderAddress, so rfidReader must already exist when this is
+                // Uses rfidReader.SerialNumber, so rfidReader must already exist when this is
                 // called.
                 coreClient = new CoreClientControl(App.Configuration.CoreIPAdrs, App.Configuration.CorePort, rfidReader.SerialNumber);
 

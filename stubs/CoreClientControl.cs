@@ -66,8 +66,6 @@ namespace NorthernApex.GalaxyTrack.Pridanor.Core
         private string _Server;
         private int _Port;
         private string _Station;
-        private bool _AutoReconnect;
-        private bool _Secure;
 
         public CoreClientControl(string Server, int Port, string Station)
         {
@@ -85,10 +83,9 @@ namespace NorthernApex.GalaxyTrack.Pridanor.Core
 
         public string LastError { get; private set; }
 
+        /// <summary>The in-process server needs neither reconnecting nor a secure link, so both options are left unused.</summary>
         public void SetOptions(bool AutoReconnect, bool Secure)
         {
-            _AutoReconnect = AutoReconnect;
-            _Secure = Secure;
         }
 
         public void Reconnect(string Server, int Port, string Station)

@@ -25,7 +25,6 @@ namespace NorthernApex.Zebra.BarcodeEngine
         public string ModelNumber;
         public string serialnumber;
         public Guid GUID;
-        internal USBHostMode HostMode;
         internal bool Enabled = true;
     }
 
@@ -80,13 +79,9 @@ namespace NorthernApex.Zebra.BarcodeEngine
             _Selected = Find(ScannerID);
         }
 
+        /// <summary>The stand-in scanner reads standard input whatever its host mode, so the mode is not kept.</summary>
         public void SetHostMode(int ScannerID, USBHostMode Mode, bool Silent, bool Permanent)
         {
-            scanner found = Find(ScannerID);
-            if (found != null)
-            {
-                found.HostMode = Mode;
-            }
         }
 
         public void useCurrentCradle(int ScannerID, USBHostMode useUSBHostMode, bool useApostropheHack, bool useTildeHack)

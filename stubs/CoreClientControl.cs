@@ -39,16 +39,10 @@ namespace NorthernApex.GalaxyTrack.Pridanor.Core
 
         public ObservationLocation(string Station, EPCEncoding Epc, ObservationType Type, Enum Status)
         {
-            this.Station = Station;
             this.Epc = Epc.ToString();
-            this.Type = Type;
-            this.Status = Status.ToString();
         }
 
-        public string Station { get; private set; }
         public string Epc { get; private set; }
-        public ObservationType Type { get; private set; }
-        public string Status { get; private set; }
         internal string Location;
     }
 

@@ -42,11 +42,8 @@ namespace NorthernApex.RFID.ThingMagic
         private ReaderStatus _Status;
         private readonly List<RFIDTag> _Buffer = new List<RFIDTag>();
         private RegionCodes _Region = RegionCodes.NA;
-        private int _BaudRate;
         private ushort _ReadPower;
-        private ushort _WritePower;
         private Antennas _ReadAntennas;
-        private Antennas _WriteAntennas;
         private bool _FullPowerMode;
         private readonly Dictionary<ProtocolParam, byte?> _Gen2Params = new Dictionary<ProtocolParam, byte?>();
 
@@ -70,7 +67,6 @@ namespace NorthernApex.RFID.ThingMagic
         public void OpenSerialConnection(string ComPort, int BaudRate)
         {
             _Path = File.Exists(ComPort) ? Path.GetFullPath(ComPort) : null;
-            _BaudRate = BaudRate;
         }
 
         public void OpenUSBConnection(FTDIUSBConnection Device)
@@ -95,7 +91,6 @@ namespace NorthernApex.RFID.ThingMagic
 
         public bool SetBaudRate(int BaudRate)
         {
-            _BaudRate = BaudRate;
             return Answer();
         }
 
@@ -121,10 +116,10 @@ namespace NorthernApex.RFID.ThingMagic
             return Answer();
         }
 
-        /// <summary>Sets the read and the write power, in hundredths of a dBm.</summary>
+        /// <summary>Sets the read and the write power, in hundredths of a dBm; the stand-in keeps only the read power.</summary>
         public bool SetTxPower(int Power_cdBm)
         {
-            _ReadPower = _WritePower = (ushort)Power_cdBm;
+            _ReadPower = (ushort)Power_cdBm;
             return Answer();
         }
 
@@ -136,14 +131,12 @@ namespace NorthernApex.RFID.ThingMagic
 
         public bool SetWriteTxPower(ushort Power_cdBm)
         {
-            _WritePower = Power_cdBm;
             return Answer();
         }
 
         public bool SetAntenna(Antennas ReadAntennas, Antennas WriteAntennas)
         {
             _ReadAntennas = ReadAntennas;
-            _WriteAntennas = WriteAntennas;
             return Answer();
         }
 
@@ -157,8 +150,8 @@ namespace NorthernApex.RFID.ThingMagic
         {
             if (Code == ReaderConfigCode.RESTORE_FACTORY_SETTINGS)
             {
-                _ReadPower = _WritePower = 0;
-                _ReadAntennas = _WriteAntennas = Antennas.All;
+                _ReadPower = 0;
+                _ReadAntennas = Antennas.All;
                 _FullPowerMode = false;
                 _Gen2Params.Clear();
             }

@@ -39,7 +39,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			/// </summary>
 			public object Data;
 
-			#region KonstruktorManager
+			#region Constructors
 
 			/// <summary>
 			/// CtrlEvent without additional data
@@ -587,7 +587,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         /// </summary>
         public void ReadTag()
         {
-            ReadTag((ushort)500);
+            ReadTag(ReadTimeoutMs);
         }
 
         /// <summary>
@@ -686,7 +686,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         /// </summary>
         public void ClearWriteTagBuffer()
         {
-            _CurrentTagEpc = null;
+            _CurrentTagTid = null;
             // The write manager is replaced so that earlier write jobs are forgotten. Tags that
             // were already written count as new on the next write.
             mWriteTagMgr = new WriteTagManager();
@@ -932,7 +932,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             mCurrentState = NewState;
         }
 
-        private string _CurrentTagEpc;
+        private string _CurrentTagTid;
         protected WriteTagManager mWriteTagMgr;
         protected EPCEncoding _TagDataToWrite;
         private InventoryRequest _InventoryRequest;
@@ -1220,9 +1220,9 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             }
         }
 
-        private void ConvertTempTagListToTagRecords (List<RFIDTag> Tag)
+        private void ConvertTempTagListToTagRecords (List<RFIDTag> Tags)
         {
-            if (Tag == null || Tag.Count < 1)
+            if (Tags == null || Tags.Count < 1)
             {
                 return;
             }
@@ -1230,7 +1230,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             TagRecord Record = null;
             try
             {
-                foreach(var tag in Tag)
+                foreach(var tag in Tags)
                 {
                     var EpcStr = tag.EPCData.ToString();
 
@@ -1242,8 +1242,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                         _InventoryRequest.TagMgr.TryGetValue(EpcStr, out Record);
                         if(Record != null)
                         {
-                            var HackTickCountTimestamp = DateTime.Now;
-                            TimeSpan TimeFromLastSighting = HackTickCountTimestamp - Record.LastSeen;
+                            TimeSpan TimeFromLastSighting = DateTime.Now - Record.LastSeen;
 
                             if (TimeFromLastSighting.TotalMilliseconds > _InventoryRequest.TagTimeout_ms)
                             {
@@ -1328,9 +1327,9 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
                 // NO_TAGS_FOUND counts as a normal empty read. Any other nonzero reader status
                 // marks the controller Faulted.
-                if (!RetVal && (int)_MercuryComm.GetStatus() != (int)ReaderStatus.NO_ERROR)
+                if (!RetVal && _MercuryComm.GetStatus() != ReaderStatus.NO_ERROR)
                 {
-                    if ((int)_MercuryComm.GetStatus() != (int)ReaderStatus.NO_TAGS_FOUND)
+                    if (_MercuryComm.GetStatus() != ReaderStatus.NO_TAGS_FOUND)
                     {
                         SetState(CtrlState.Faulted);
                     }
@@ -1371,7 +1370,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         private bool HandleTagWriteState()
         {
             bool RetVal = false;
-            bool ErrorOccurred = false;
+            bool NewTagHandled = false;
 
             List<RFIDTag> Tags;
 
@@ -1388,9 +1387,9 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                         WriteTagRecord record = null;
                         // Exactly one tag must be in the field. Several tags end the write job
                         // with a MultiTagError, attached to the tag in progress when one is known.
-                        if (!String.IsNullOrEmpty(_CurrentTagEpc) && mWriteTagMgr.ContainsKey(_CurrentTagEpc))
+                        if (!String.IsNullOrEmpty(_CurrentTagTid) && mWriteTagMgr.ContainsKey(_CurrentTagTid))
                         {
-                            record = mWriteTagMgr[_CurrentTagEpc];
+                            record = mWriteTagMgr[_CurrentTagTid];
                             record.LastError = String.Format("Too many tags ({0})", Tags.Count);
                             record.ErrorCode = WriteTagRecord.TagError.MultiTagError;
                         }
@@ -1398,7 +1397,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                         {
                             record = new WriteTagRecord(String.Format("Too many tags ({0})", Tags.Count), WriteTagRecord.TagError.MultiTagError);
                         }
-                        _CurrentTagEpc = null;
+                        _CurrentTagTid = null;
                         EndTagWrite(record);
                         return true;
                     }
@@ -1410,43 +1409,43 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                         WriteTagRecord record = null;
                         // Once a tag is being written, a different TID in the field ends the job
                         // with NewTagError rather than starting on the new tag.
-                        if (!String.IsNullOrEmpty(_CurrentTagEpc))
+                        if (!String.IsNullOrEmpty(_CurrentTagTid))
                         {
-                            if (_CurrentTagEpc != TagTid)
+                            if (_CurrentTagTid != TagTid)
                             {
                                 Log.AddEvent(LogLevel.ERROR1,
                                     "Don't Match\r\n{0}  Requested\r\n{1}  Read",
-                                    _CurrentTagEpc, TagTid);
-                                if (mWriteTagMgr.ContainsKey(_CurrentTagEpc))
+                                    _CurrentTagTid, TagTid);
+                                if (mWriteTagMgr.ContainsKey(_CurrentTagTid))
                                 {
-                                    record = mWriteTagMgr[_CurrentTagEpc];
+                                    record = mWriteTagMgr[_CurrentTagTid];
                                     record.ErrorCode = WriteTagRecord.TagError.NewTagError;
                                     record.LastError = String.Format("record {0} does not match found {1}", record.TIDAsString, TagTid);
                                 }
                                 else
                                 {
-                                record = new WriteTagRecord (String.Format("remote requested {0} does not match found {1}", _CurrentTagEpc, TagTid), 
+                                record = new WriteTagRecord (String.Format("remote requested {0} does not match found {1}", _CurrentTagTid, TagTid), 
                                                                 WriteTagRecord.TagError.NewTagError);
                                 }
-                                _CurrentTagEpc = null;
+                                _CurrentTagTid = null;
                                 EndTagWrite(record);
                                 return true;
                             }
                         }
 
                         // An unknown tag is written immediately in HandleTagWriteNewTag.
-                        // ErrorOccurred then only skips the state machine below for this pass.
+                        // NewTagHandled then skips the state machine below for this pass.
                         if (!mWriteTagMgr.ContainsKey(TagTid))
                         {
                             HandleTagWriteNewTag(Tag);
-                            ErrorOccurred = true;
+                            NewTagHandled = true;
                         }
 
                         record = mWriteTagMgr[TagTid];
                         // A tag that HandleTagWriteNewTag found already written has ended its job.
-                        _CurrentTagEpc = record.Status == WriteTagRecord.TagStatus.Verified ? null : TagTid;
+                        _CurrentTagTid = record.Status == WriteTagRecord.TagStatus.Verified ? null : TagTid;
 
-                        if (!ErrorOccurred)
+                        if (!NewTagHandled)
                         {
                             WriteTagRecord.TagStatus RecordStatus = record.Status;
                             // The states progress None/Read, then write, then WriteSuccess, then
@@ -1457,11 +1456,11 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                                 case WriteTagRecord.TagStatus.Expired:
                                     record.LastError = "Tag is in an invalid State, Skipping";
                                     record.ErrorCode = WriteTagRecord.TagError.AlreadyVerified;
-                                    _CurrentTagEpc = null;
+                                    _CurrentTagTid = null;
                                     EndTagWrite(record);
                                     break;
                                 case WriteTagRecord.TagStatus.WriteError:
-                                    _CurrentTagEpc = null;
+                                    _CurrentTagTid = null;
                                     EndTagWrite(record);
                                     break;
                                 case WriteTagRecord.TagStatus.None:
@@ -1494,7 +1493,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                                         _WriteTagEvent.Reset();
                                         record.Status = WriteTagRecord.TagStatus.Verified;
                                         record.ErrorCode = WriteTagRecord.TagError.Success;
-                                        _CurrentTagEpc = null;
+                                        _CurrentTagTid = null;
                                         EndTagWrite(record);
                                     }
                                     break;
@@ -1561,9 +1560,9 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
                 if (!RetVal)
                 {
-                    if ((int)_MercuryComm.GetStatus() != (int)ReaderStatus.NO_ERROR)
+                    if (_MercuryComm.GetStatus() != ReaderStatus.NO_ERROR)
                     {
-                        if ((int)_MercuryComm.GetStatus() != (int)ReaderStatus.NO_TAGS_FOUND)
+                        if (_MercuryComm.GetStatus() != ReaderStatus.NO_TAGS_FOUND)
                         {
                             SetState(CtrlState.Faulted);
                         }
@@ -1582,11 +1581,11 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         /// <summary>
         /// Creates a write job for a tag that is not yet known and writes the new EPC to it
         /// </summary>
-        protected bool HandleTagWriteNewTag(RFIDTag TA)
+        protected bool HandleTagWriteNewTag(RFIDTag Tag)
         {
             bool RetVal = false;
-            WriteTagRecord record = new WriteTagRecord(TA.EPCData, TA.TagData, _TagDataToWrite);
-            BayTag96 Tag96 = TA.EPCData as BayTag96;
+            WriteTagRecord record = new WriteTagRecord(Tag.EPCData, Tag.TagData, _TagDataToWrite);
+            BayTag96 Tag96 = Tag.EPCData as BayTag96;
 
             // A tag that already carries the requested EPC is reported complete without writing.
             // Otherwise a write is attempted, and its record goes into WriteSuccess or WriteError.
@@ -1742,7 +1741,6 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 				bool Ret = RFID.IsTransportListening();
 				// The probe always closes its port, so the real connection can open it afterwards.
 				RFID.CloseConnection();
-				RFID = null;
 
 				return Ret;
 			}

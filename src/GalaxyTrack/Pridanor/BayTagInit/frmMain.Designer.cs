@@ -24,10 +24,10 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             this.TagDetailsLabel = new System.Windows.Forms.Label();
             this.InfoLabel = new System.Windows.Forms.Label();
             this.layoutPanel = new System.Windows.Forms.TableLayoutPanel();
-            this.messageLabel = new System.Windows.Forms.Label();
+            this.barcodeStatusLabel = new System.Windows.Forms.Label();
             this.connectionLabel = new System.Windows.Forms.Label();
-            this.instructionLabel = new System.Windows.Forms.Label();
-            this.loadingLabel = new System.Windows.Forms.Label();
+            this.coreStatusLabel = new System.Windows.Forms.Label();
+            this.versionLabel = new System.Windows.Forms.Label();
             this.PollTimer = new System.Windows.Forms.Timer(this.components);
             this.contextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.showMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -201,9 +201,9 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             this.layoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle((System.Windows.Forms.SizeType)BinaryResource.GetInt32(1348), BinaryResource.GetSingle(1352)));
             this.layoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle((System.Windows.Forms.SizeType)BinaryResource.GetInt32(1356), BinaryResource.GetSingle(1360)));
             this.layoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle((System.Windows.Forms.SizeType)BinaryResource.GetInt32(1364), BinaryResource.GetSingle(1368)));
-            this.layoutPanel.Controls.Add(this.messageLabel, BinaryResource.GetInt32(1372), BinaryResource.GetInt32(1376));
+            this.layoutPanel.Controls.Add(this.barcodeStatusLabel, BinaryResource.GetInt32(1372), BinaryResource.GetInt32(1376));
             this.layoutPanel.Controls.Add(this.connectionLabel, BinaryResource.GetInt32(1380), BinaryResource.GetInt32(1384));
-            this.layoutPanel.Controls.Add(this.instructionLabel, BinaryResource.GetInt32(1388), BinaryResource.GetInt32(1392));
+            this.layoutPanel.Controls.Add(this.coreStatusLabel, BinaryResource.GetInt32(1388), BinaryResource.GetInt32(1392));
             this.layoutPanel.Location = new System.Drawing.Point(BinaryResource.GetInt32(1396), BinaryResource.GetInt32(1400));
             this.layoutPanel.Name = StringTable.GetString(3385);
             this.layoutPanel.RowCount = BinaryResource.GetInt32(1404);
@@ -211,18 +211,18 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             this.layoutPanel.Size = new System.Drawing.Size(BinaryResource.GetInt32(1416), BinaryResource.GetInt32(1420));
             this.layoutPanel.TabIndex = BinaryResource.GetInt32(1424);
             // 
-            // messageLabel
+            // barcodeStatusLabel
             // 
-            this.messageLabel.AutoSize = BinaryResource.GetInt32(1428) != 0;
-            this.messageLabel.BorderStyle = (System.Windows.Forms.BorderStyle)BinaryResource.GetInt32(1432);
-            this.messageLabel.Dock = (System.Windows.Forms.DockStyle)BinaryResource.GetInt32(1436);
-            this.messageLabel.Font = new System.Drawing.Font(StringTable.GetString(870), BinaryResource.GetSingle(1440), (System.Drawing.FontStyle)BinaryResource.GetInt32(1444), (System.Drawing.GraphicsUnit)BinaryResource.GetInt32(1448), (byte)BinaryResource.GetInt32(1452));
-            this.messageLabel.Location = new System.Drawing.Point(BinaryResource.GetInt32(1456), BinaryResource.GetInt32(1460));
-            this.messageLabel.Name = StringTable.GetString(3420);
-            this.messageLabel.Size = new System.Drawing.Size(BinaryResource.GetInt32(1464), BinaryResource.GetInt32(1468));
-            this.messageLabel.TabIndex = BinaryResource.GetInt32(1472);
-            this.messageLabel.Text = StringTable.GetString(3453);
-            this.messageLabel.TextAlign = (System.Drawing.ContentAlignment)BinaryResource.GetInt32(1476);
+            this.barcodeStatusLabel.AutoSize = BinaryResource.GetInt32(1428) != 0;
+            this.barcodeStatusLabel.BorderStyle = (System.Windows.Forms.BorderStyle)BinaryResource.GetInt32(1432);
+            this.barcodeStatusLabel.Dock = (System.Windows.Forms.DockStyle)BinaryResource.GetInt32(1436);
+            this.barcodeStatusLabel.Font = new System.Drawing.Font(StringTable.GetString(870), BinaryResource.GetSingle(1440), (System.Drawing.FontStyle)BinaryResource.GetInt32(1444), (System.Drawing.GraphicsUnit)BinaryResource.GetInt32(1448), (byte)BinaryResource.GetInt32(1452));
+            this.barcodeStatusLabel.Location = new System.Drawing.Point(BinaryResource.GetInt32(1456), BinaryResource.GetInt32(1460));
+            this.barcodeStatusLabel.Name = StringTable.GetString(3420);
+            this.barcodeStatusLabel.Size = new System.Drawing.Size(BinaryResource.GetInt32(1464), BinaryResource.GetInt32(1468));
+            this.barcodeStatusLabel.TabIndex = BinaryResource.GetInt32(1472);
+            this.barcodeStatusLabel.Text = StringTable.GetString(3453);
+            this.barcodeStatusLabel.TextAlign = (System.Drawing.ContentAlignment)BinaryResource.GetInt32(1476);
             // 
             // connectionLabel
             // 
@@ -237,32 +237,32 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             this.connectionLabel.Text = StringTable.GetString(3507);
             this.connectionLabel.TextAlign = (System.Drawing.ContentAlignment)BinaryResource.GetInt32(1528);
             // 
-            // instructionLabel
+            // coreStatusLabel
             // 
-            this.instructionLabel.AutoSize = BinaryResource.GetInt32(1532) != 0;
-            this.instructionLabel.BorderStyle = (System.Windows.Forms.BorderStyle)BinaryResource.GetInt32(1536);
-            this.instructionLabel.Dock = (System.Windows.Forms.DockStyle)BinaryResource.GetInt32(1540);
-            this.instructionLabel.Font = new System.Drawing.Font(StringTable.GetString(870), BinaryResource.GetSingle(1544), (System.Drawing.FontStyle)BinaryResource.GetInt32(1548), (System.Drawing.GraphicsUnit)BinaryResource.GetInt32(1552), (byte)BinaryResource.GetInt32(1556));
-            this.instructionLabel.Location = new System.Drawing.Point(BinaryResource.GetInt32(1560), BinaryResource.GetInt32(1564));
-            this.instructionLabel.Name = StringTable.GetString(3542);
-            this.instructionLabel.Size = new System.Drawing.Size(BinaryResource.GetInt32(1568), BinaryResource.GetInt32(1572));
-            this.instructionLabel.TabIndex = BinaryResource.GetInt32(1576);
-            this.instructionLabel.Text = StringTable.GetString(3569);
-            this.instructionLabel.TextAlign = (System.Drawing.ContentAlignment)BinaryResource.GetInt32(1580);
+            this.coreStatusLabel.AutoSize = BinaryResource.GetInt32(1532) != 0;
+            this.coreStatusLabel.BorderStyle = (System.Windows.Forms.BorderStyle)BinaryResource.GetInt32(1536);
+            this.coreStatusLabel.Dock = (System.Windows.Forms.DockStyle)BinaryResource.GetInt32(1540);
+            this.coreStatusLabel.Font = new System.Drawing.Font(StringTable.GetString(870), BinaryResource.GetSingle(1544), (System.Drawing.FontStyle)BinaryResource.GetInt32(1548), (System.Drawing.GraphicsUnit)BinaryResource.GetInt32(1552), (byte)BinaryResource.GetInt32(1556));
+            this.coreStatusLabel.Location = new System.Drawing.Point(BinaryResource.GetInt32(1560), BinaryResource.GetInt32(1564));
+            this.coreStatusLabel.Name = StringTable.GetString(3542);
+            this.coreStatusLabel.Size = new System.Drawing.Size(BinaryResource.GetInt32(1568), BinaryResource.GetInt32(1572));
+            this.coreStatusLabel.TabIndex = BinaryResource.GetInt32(1576);
+            this.coreStatusLabel.Text = StringTable.GetString(3569);
+            this.coreStatusLabel.TextAlign = (System.Drawing.ContentAlignment)BinaryResource.GetInt32(1580);
             // 
-            // loadingLabel
+            // versionLabel
             // 
-            this.loadingLabel.Anchor = (System.Windows.Forms.AnchorStyles)BinaryResource.GetInt32(1584);
-            this.loadingLabel.AutoSize = BinaryResource.GetInt32(1588) != 0;
-            this.loadingLabel.Location = new System.Drawing.Point(BinaryResource.GetInt32(1592), BinaryResource.GetInt32(1596));
-            this.loadingLabel.Name = StringTable.GetString(3600);
-            this.loadingLabel.Size = new System.Drawing.Size(BinaryResource.GetInt32(1600), BinaryResource.GetInt32(1604));
-            this.loadingLabel.TabIndex = BinaryResource.GetInt32(1608);
-            this.loadingLabel.Text = StringTable.GetString(3621);
+            this.versionLabel.Anchor = (System.Windows.Forms.AnchorStyles)BinaryResource.GetInt32(1584);
+            this.versionLabel.AutoSize = BinaryResource.GetInt32(1588) != 0;
+            this.versionLabel.Location = new System.Drawing.Point(BinaryResource.GetInt32(1592), BinaryResource.GetInt32(1596));
+            this.versionLabel.Name = StringTable.GetString(3600);
+            this.versionLabel.Size = new System.Drawing.Size(BinaryResource.GetInt32(1600), BinaryResource.GetInt32(1604));
+            this.versionLabel.TabIndex = BinaryResource.GetInt32(1608);
+            this.versionLabel.Text = StringTable.GetString(3621);
             // 
             // PollTimer
             // 
-            this.PollTimer.Tick += new System.EventHandler(this.OnFormLoad);
+            this.PollTimer.Tick += new System.EventHandler(this.OnPollTimerTick);
             // 
             // contextMenu
             // 
@@ -291,7 +291,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             this.exitMenuItem.Name = StringTable.GetString(3745);
             this.exitMenuItem.Size = new System.Drawing.Size(BinaryResource.GetInt32(1668), BinaryResource.GetInt32(1672));
             this.exitMenuItem.Text = StringTable.GetString(3760);
-            this.exitMenuItem.Click += new System.EventHandler(this.OnFormLoad2);
+            this.exitMenuItem.Click += new System.EventHandler(this.OnExitClicked);
             // 
             // connectButton
             // 
@@ -369,7 +369,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             this.AutoScaleMode = (System.Windows.Forms.AutoScaleMode)BinaryResource.GetInt32(1924);
             this.ClientSize = new System.Drawing.Size(BinaryResource.GetInt32(1928), BinaryResource.GetInt32(1932));
             this.Controls.Add(this.connectButton);
-            this.Controls.Add(this.loadingLabel);
+            this.Controls.Add(this.versionLabel);
             this.Controls.Add(this.layoutPanel);
             this.Controls.Add(this.mainTabs);
             this.Controls.Add(this.mainPanel);

@@ -58,7 +58,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                 // only the message is shown.
                 if (authResponse.IsErrorResponse)
                 {
-                    statusLabel.Text = ((CoreMessage)authResponse).ErrMsg;
+                    statusLabel.Text = authResponse.ErrMsg;
                     return;
                 }
 
@@ -234,7 +234,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             contextMenu.Show(connectButton.PointToScreen(new Point(0, 0)), ToolStripDropDownDirection.Default);
         }
 
-        private void OnFormLoad2(object sender, EventArgs e)
+        private void OnExitClicked(object sender, EventArgs e)
         {
             this.Activate();
         }

@@ -26,11 +26,11 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
 		private void UpdateCoreStatus()
 		{
-			bool flag = false;
+			bool connected = false;
 			if (coreClient != null)
 			{
-				flag = coreClient.IsConnected;
-				if (!flag)
+				connected = coreClient.IsConnected;
+				if (!connected)
 				{
 					// Only reader states 0 and 1 overwrite statusLabel with the progress message;
 					// other states leave its previous text in place.
@@ -40,49 +40,47 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 					}
 				}
 			}
-			// instructionLabel carries the RFID status, while statusLabel above carries the
+			// coreStatusLabel carries the RFID status, while statusLabel above carries the
 			// connecting detail.
-			string text = "RFID Status: " + (flag ? "Connected" : "Unable to Detect");
-			instructionLabel.Text = text;
-			instructionLabel.ForeColor = flag ? Color.Black : Color.White;
-			instructionLabel.BackColor = flag ? Color.Lime : Color.Red;
+			coreStatusLabel.Text = "RFID Status: " + (connected ? "Connected" : "Unable to Detect");
+			coreStatusLabel.ForeColor = connected ? Color.Black : Color.White;
+			coreStatusLabel.BackColor = connected ? Color.Lime : Color.Red;
 		}
 
 		private void UpdateBarcodeStatus()
 		{
-			bool flag = false;
+			bool detected = false;
 			if (barcodeEngine != null)
 			{
 				// Green only when at least one scanner is detected; a null engine counts as not
 				// detected.
-				flag = barcodeEngine.ScannerCount > 0;
+				detected = barcodeEngine.ScannerCount > 0;
 			}
-			string text = "Symbologic Status:  " + (flag ? "Connected" : "Unable to Detect");
-			messageLabel.Text = text;
-			messageLabel.ForeColor = flag ? Color.Black : Color.White;
-			messageLabel.BackColor = flag ? Color.Lime : Color.Red;
+			barcodeStatusLabel.Text = "Symbologic Status:  " + (detected ? "Connected" : "Unable to Detect");
+			barcodeStatusLabel.ForeColor = detected ? Color.Black : Color.White;
+			barcodeStatusLabel.BackColor = detected ? Color.Lime : Color.Red;
 		}
 
-		private bool CheckPassword(string msg)
+		private bool CheckPassword(string password)
 		{
-			bool flag = false;
+			bool passed = false;
 			using (frmEnterPassword frmEnterPassword = new frmEnterPassword())
 			{
 				if (frmEnterPassword.ShowDialog() == DialogResult.OK)
 				{
 					// Comparison is ordinal and case-sensitive; cancelling the dialog returns
 					// false without showing the error box.
-					if (!string.Equals(frmEnterPassword.Password, msg))
+					if (!string.Equals(frmEnterPassword.Password, password))
 					{
 						MessageBox.Show("Invalid Password", "Incorrect Password", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					}
 					else
 					{
-						flag = true;
+						passed = true;
 					}
 				}
 			}
-			return flag;
+			return passed;
 		}
 
 		/// <summary>
@@ -93,7 +91,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			App.Configuration.Read();
 		}
 
-		private void OnFormLoad(object sender, EventArgs e)
+		private void OnPollTimerTick(object sender, EventArgs e)
 		{
 			// Polling stays off while labels and the tab are reset.
 			PollTimer.Enabled = false;

@@ -41,10 +41,10 @@ namespace GalaxyTrack.Pridanor.BayTagInit
         private System.Windows.Forms.TabPage                            resultTabPage;
         internal System.Windows.Forms.Label                             statusLabel;
         internal System.Windows.Forms.TableLayoutPanel                  layoutPanel;
-        internal System.Windows.Forms.Label                             messageLabel;
+        internal System.Windows.Forms.Label                             barcodeStatusLabel;
         internal System.Windows.Forms.Label                             connectionLabel;
-        internal System.Windows.Forms.Label                             instructionLabel;
-        internal System.Windows.Forms.Label                             loadingLabel;
+        internal System.Windows.Forms.Label                             coreStatusLabel;
+        internal System.Windows.Forms.Label                             versionLabel;
         internal System.Windows.Forms.Button                            connectButton;
         internal System.Windows.Forms.Timer                             PollTimer;
         internal System.Windows.Forms.ContextMenuStrip                  contextMenu;
@@ -154,7 +154,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
             try
             {
-                this.loadingLabel.Text          = string.Format("Version: {0} ({1})", NorthernApex.Services.GetVersion());
+                this.versionLabel.Text          = string.Format("Version: {0} ({1})", NorthernApex.Services.GetVersion());
 
                 // Status displays are refreshed before any device is connected, so they start out
                 // showing the disconnected state.
@@ -164,13 +164,13 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
                 this.statusLabel.Text           = Resources.Version;
 
-                // Reads the last used reader address. When one exists, it is copied into
-                // RFIDSerialNumber and the settings are written back.
-                bool found = MxeControl.DetectUSBReader(out this.readerAddress);
+                // Detects the serial number of the attached USB reader. When one is found, it is
+                // copied into RFIDSerialNumber and the settings are written back.
+                MxeControl.DetectUSBReader(out this.readerAddress);
                 if (!string.IsNullOrEmpty(this.readerAddress))
                 {
                     App.Configuration.RFIDSerialNumber = this.readerAddress;
-                    bool saved = App.Configuration.Write();
+                    App.Configuration.Write();
                 }
 
                 // WriteSuccessScreenClear_Seconds is in seconds and the timer takes milliseconds. For example, 0.5
@@ -252,7 +252,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                     this.rfidReader.RFIDProcessTimeout      -= new MxeControl.RFIDProcessTimeoutDelegate(this.OnRfidProcessTimeout);
                     this.rfidReader.RFIDTagsRead            -= new MxeControl.RFIDTagsReadDelegate(this.OnRfidTagsRead);
                     this.rfidReader.TagWriteResponse        -= new MxeControl.TagWriteResponseDelegate(this.OnTagWriteResponse);
-                    bool stopped = this.rfidReader.Stop(1000);
+                    this.rfidReader.Stop(1000);
                 }
                 // Cleared even when it was already null. After this call RFIDReady is false until
                 // ConnectRfid runs again.
@@ -291,7 +291,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
                         }
                         else
                         {
-                            bool retVal = barcodeEngine.ClaimScanner(this.activeScanner.ScannerID);
+                            barcodeEngine.ClaimScanner(this.activeScanner.ScannerID);
                         }
                     }
                     this.UpdateBarcodeStatus();

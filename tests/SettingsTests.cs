@@ -149,21 +149,21 @@ namespace BayTagInit.Tests
             MxeControl reader = null;
             using (var options = new frmOptions(false, ref reader))
             {
-                options.highTextBox.Text = "wrong";
-                options.lowTextBox.Text = options.confirmAlertTextBox.Text = "new";
-                Assert.Equal(new[] { "Incorrect Password" }, ClosingMessageBoxes(() => Click(options.testAlertButton)));
+                options.currentPasswordTextBox.Text = "wrong";
+                options.newPasswordTextBox.Text = options.confirmPasswordTextBox.Text = "new";
+                Assert.Equal(new[] { "Incorrect Password" }, ClosingMessageBoxes(() => Click(options.savePasswordButton)));
                 Assert.Equal("old", App.Configuration.Password);
 
-                options.highTextBox.Text = "old";
-                options.confirmAlertTextBox.Text = "other";
-                Assert.Equal(new[] { "Confirmation" }, ClosingMessageBoxes(() => Click(options.testAlertButton)));
+                options.currentPasswordTextBox.Text = "old";
+                options.confirmPasswordTextBox.Text = "other";
+                Assert.Equal(new[] { "Confirmation" }, ClosingMessageBoxes(() => Click(options.savePasswordButton)));
                 Assert.Equal("old", App.Configuration.Password);
 
-                options.confirmAlertTextBox.Text = "new";
-                Click(options.testAlertButton);
+                options.confirmPasswordTextBox.Text = "new";
+                Click(options.savePasswordButton);
                 Assert.Equal("new", App.Configuration.Password);
                 Assert.Equal("new", ReadFresh().Password);
-                Assert.Equal("", options.highTextBox.Text + options.lowTextBox.Text + options.confirmAlertTextBox.Text);
+                Assert.Equal("", options.currentPasswordTextBox.Text + options.newPasswordTextBox.Text + options.confirmPasswordTextBox.Text);
             }
         }
 

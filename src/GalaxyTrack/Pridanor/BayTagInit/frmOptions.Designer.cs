@@ -22,11 +22,11 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			this.deviceComboBox = new System.Windows.Forms.ComboBox();
 			this.enableDeviceCheckBox = new System.Windows.Forms.CheckBox();
 			this.intervalBox = new System.Windows.Forms.TextBox();
-			this.alertsTab = new System.Windows.Forms.TabPage();
-			this.highTextBox = new System.Windows.Forms.TextBox();
-			this.lowTextBox = new System.Windows.Forms.TextBox();
-			this.confirmAlertTextBox = new System.Windows.Forms.TextBox();
-			this.testAlertButton = new System.Windows.Forms.Button();
+			this.passwordTab = new System.Windows.Forms.TabPage();
+			this.currentPasswordTextBox = new System.Windows.Forms.TextBox();
+			this.newPasswordTextBox = new System.Windows.Forms.TextBox();
+			this.confirmPasswordTextBox = new System.Windows.Forms.TextBox();
+			this.savePasswordButton = new System.Windows.Forms.Button();
 			this.revealButton = new System.Windows.Forms.Button();
 			this.statusLabel = new System.Windows.Forms.Label();
 			this.infoLabel = new System.Windows.Forms.Label();
@@ -57,7 +57,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			// 
 			this.mainTabs.Controls.Add(this.connectionTab);
 			this.mainTabs.Controls.Add(this.devicesTab);
-			this.mainTabs.Controls.Add(this.alertsTab);
+			this.mainTabs.Controls.Add(this.passwordTab);
 			this.mainTabs.Location = new System.Drawing.Point(140, 12);
 			this.mainTabs.Name = "mainTabs";
 			this.mainTabs.Size = new System.Drawing.Size(420, 300);
@@ -100,30 +100,30 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			this.intervalBox.Name = "intervalBox";
 			this.intervalBox.Size = new System.Drawing.Size(120, 20);
 			// 
-			// alertsTab: the current password, the new one and its confirmation, and the button that saves it
+			// passwordTab: the current password, the new one and its confirmation, and the button that saves it
 			// 
-			this.alertsTab.Controls.Add(this.highTextBox);
-			this.alertsTab.Controls.Add(this.lowTextBox);
-			this.alertsTab.Controls.Add(this.confirmAlertTextBox);
-			this.alertsTab.Controls.Add(this.testAlertButton);
-			this.alertsTab.Name = "alertsTab";
-			this.alertsTab.Text = "Password";
-			this.highTextBox.Location = new System.Drawing.Point(10, 10);
-			this.highTextBox.Name = "highTextBox";
-			this.highTextBox.PasswordChar = '*';
-			this.highTextBox.Size = new System.Drawing.Size(250, 20);
-			this.lowTextBox.Location = new System.Drawing.Point(10, 40);
-			this.lowTextBox.Name = "lowTextBox";
-			this.lowTextBox.PasswordChar = '*';
-			this.lowTextBox.Size = new System.Drawing.Size(250, 20);
-			this.confirmAlertTextBox.Location = new System.Drawing.Point(10, 70);
-			this.confirmAlertTextBox.Name = "confirmAlertTextBox";
-			this.confirmAlertTextBox.PasswordChar = '*';
-			this.confirmAlertTextBox.Size = new System.Drawing.Size(250, 20);
-			this.testAlertButton.Location = new System.Drawing.Point(10, 100);
-			this.testAlertButton.Name = "testAlertButton";
-			this.testAlertButton.Text = "Save";
-			this.testAlertButton.Click += new System.EventHandler(this.OnSaveClicked);
+			this.passwordTab.Controls.Add(this.currentPasswordTextBox);
+			this.passwordTab.Controls.Add(this.newPasswordTextBox);
+			this.passwordTab.Controls.Add(this.confirmPasswordTextBox);
+			this.passwordTab.Controls.Add(this.savePasswordButton);
+			this.passwordTab.Name = "passwordTab";
+			this.passwordTab.Text = "Password";
+			this.currentPasswordTextBox.Location = new System.Drawing.Point(10, 10);
+			this.currentPasswordTextBox.Name = "currentPasswordTextBox";
+			this.currentPasswordTextBox.PasswordChar = '*';
+			this.currentPasswordTextBox.Size = new System.Drawing.Size(250, 20);
+			this.newPasswordTextBox.Location = new System.Drawing.Point(10, 40);
+			this.newPasswordTextBox.Name = "newPasswordTextBox";
+			this.newPasswordTextBox.PasswordChar = '*';
+			this.newPasswordTextBox.Size = new System.Drawing.Size(250, 20);
+			this.confirmPasswordTextBox.Location = new System.Drawing.Point(10, 70);
+			this.confirmPasswordTextBox.Name = "confirmPasswordTextBox";
+			this.confirmPasswordTextBox.PasswordChar = '*';
+			this.confirmPasswordTextBox.Size = new System.Drawing.Size(250, 20);
+			this.savePasswordButton.Location = new System.Drawing.Point(10, 100);
+			this.savePasswordButton.Name = "savePasswordButton";
+			this.savePasswordButton.Text = "Save";
+			this.savePasswordButton.Click += new System.EventHandler(this.OnSaveClicked);
 			// 
 			// revealButton, statusLabel, infoLabel, logNoteLabel
 			// 

@@ -14,7 +14,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             // the user sees.
             if (!validator.Validate(serverAddressBox))
             {
-                DialogResult dialogResult = MessageBox.Show("You must enter a New Tag Preset", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                MessageBox.Show("You must enter a New Tag Preset", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                 mainTabs.SelectedTab = mainTabs.TabPages["New Tag Preset"];
                 serverAddressBox.Focus();
                 // The result is read from BinaryResource rather than written as a literal, so its
@@ -32,7 +32,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
             if (!validator.Validate(portTextBox))
             {
-                DialogResult dialogResult = MessageBox.Show("You must enter a default bin Qty.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                MessageBox.Show("You must enter a default bin Qty.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                 mainTabs.SelectedTab = mainTabs.TabPages["New Tag Preset"];
                 portTextBox.Focus();
                 return false;
@@ -40,7 +40,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
             if (!validator.Validate(hostTextBox))
             {
-                DialogResult dialogResult = MessageBox.Show("You must enter a Read timeout.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                MessageBox.Show("You must enter a Read timeout.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                 mainTabs.SelectedTab = mainTabs.TabPages["New Tag Preset"];
                 hostTextBox.Focus();
                 return false;
@@ -67,7 +67,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
             App.Configuration.Host = int.Parse(hostTextBox.Text);
             App.Configuration.RFIDSerialNumber = deviceComboBox.Text;
             App.Configuration.Interval = int.Parse(intervalBox.Text);
-            bool saved = App.Configuration.Write();
+            App.Configuration.Write();
         }
 
         private void ShowTabForButton(Button button)

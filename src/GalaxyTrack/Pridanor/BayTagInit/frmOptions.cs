@@ -51,15 +51,15 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 		internal System.Windows.Forms.Button revealButton;
 		internal System.Windows.Forms.Label statusLabel;
 		internal System.Windows.Forms.Label infoLabel;
-		internal System.Windows.Forms.TabPage alertsTab;
+		internal System.Windows.Forms.TabPage passwordTab;
 		internal System.Windows.Forms.GroupBox alertsGroup;
 		internal System.Windows.Forms.Label thresholdLabel;
-		internal System.Windows.Forms.Button testAlertButton;
-		internal System.Windows.Forms.TextBox confirmAlertTextBox;
+		internal System.Windows.Forms.Button savePasswordButton;
+		internal System.Windows.Forms.TextBox confirmPasswordTextBox;
 		internal System.Windows.Forms.Label lowLabel;
-		internal System.Windows.Forms.TextBox lowTextBox;
+		internal System.Windows.Forms.TextBox newPasswordTextBox;
 		internal System.Windows.Forms.Label highLabel;
-		internal System.Windows.Forms.TextBox highTextBox;
+		internal System.Windows.Forms.TextBox currentPasswordTextBox;
 		internal System.Windows.Forms.GroupBox emailGroup;
 		internal System.Windows.Forms.TextBox emailTextBox;
 		internal System.Windows.Forms.TextBox emailPasswordTextBox;
@@ -168,17 +168,17 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			// The password changes only when the entered current password equals the stored one
 			// and the new entry matches its confirmation. On success the configuration is written
 			// at once and all three boxes are cleared.
-			if (App.Configuration.Password == this.highTextBox.Text)
+			if (App.Configuration.Password == this.currentPasswordTextBox.Text)
 			{
-				if (this.lowTextBox.Text == this.confirmAlertTextBox.Text)
+				if (this.newPasswordTextBox.Text == this.confirmPasswordTextBox.Text)
 				{
 
-					App.Configuration.Password = this.lowTextBox.Text;
+					App.Configuration.Password = this.newPasswordTextBox.Text;
 					App.Configuration.Write();
 
-					this.highTextBox.Text = null;
-					this.lowTextBox.Text = null;
-					this.confirmAlertTextBox.Text = null;
+					this.currentPasswordTextBox.Text = null;
+					this.newPasswordTextBox.Text = null;
+					this.confirmPasswordTextBox.Text = null;
 
 					return;
 

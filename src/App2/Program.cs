@@ -9,10 +9,10 @@ namespace App2
         {
             // Logging is set up before anything else runs, so startup failures can be recorded.
             LogSetup.Initialize();
-            InstanceHolder19.Invoke();
+            EnableVisualStyles.Invoke();
             // A nonzero 32-bit value at this offset is passed as true.
-            SingletonHolder104.Invoke(BinaryResource.GetInt32(5896) != 0);
-            InstanceHolder137.Invoke(InstanceHolder73.Invoke());
+            SetCompatibleTextRendering.Invoke(BinaryResource.GetInt32(5896) != 0);
+            RunMainForm.Invoke(CreateMainForm.Invoke());
         }
     }
 }

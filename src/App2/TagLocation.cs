@@ -77,14 +77,14 @@ namespace App2
 		{
 			// If the check fails, no field is set and no exception is thrown, so callers must
 			// inspect the result.
-			if (Holder033.Invoke(data, StringTable.GetString(752)))
+			if (RegexMatch.Invoke(data, StringTable.GetString(752)))
 			{
-				this.Warehouse = InstanceHolder68.Call(Holder124.Invoke());
+				this.Warehouse = GetBayTagWarehouse.Call(GetConfiguration.Invoke());
 				// Aisle and Bay are cut straight from data with Substring, which throws if data is
 				// shorter than the offsets require.
 				this.Aisle = data.Substring(BinaryResource.GetInt32(60), BinaryResource.GetInt32(64));
 				this.Bay = data.Substring(BinaryResource.GetInt32(68), BinaryResource.GetInt32(72));
-				this.AntennaConfig = IronBeacon.Call(Holder124.Invoke());
+				this.AntennaConfig = GetBayTagAntConfig.Call(GetConfiguration.Invoke());
 			}
 		}
 	}

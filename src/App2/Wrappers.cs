@@ -5,7 +5,7 @@ using GalaxyTrack.Pridanor.BayTagInit;
 namespace App2
 {
 	/// <summary>Turns on the visual styles of the controls.</summary>
-	internal static class InstanceHolder19
+	internal static class EnableVisualStyles
 	{
 		internal static void Invoke()
 		{
@@ -14,7 +14,7 @@ namespace App2
 	}
 
 	/// <summary>Chooses GDI+ (true) or GDI (false) text rendering for the controls.</summary>
-	internal static class SingletonHolder104
+	internal static class SetCompatibleTextRendering
 	{
 		internal static void Invoke(bool compatibleTextRendering)
 		{
@@ -23,7 +23,7 @@ namespace App2
 	}
 
 	/// <summary>Creates the main window.</summary>
-	internal static class InstanceHolder73
+	internal static class CreateMainForm
 	{
 		internal static Form Invoke()
 		{
@@ -32,7 +32,7 @@ namespace App2
 	}
 
 	/// <summary>Runs the message loop of the main window.</summary>
-	internal static class InstanceHolder137
+	internal static class RunMainForm
 	{
 		internal static void Invoke(Form mainForm)
 		{
@@ -41,7 +41,7 @@ namespace App2
 	}
 
 	/// <summary>True when the whole of data matches the pattern.</summary>
-	internal static class Holder033
+	internal static class RegexMatch
 	{
 		internal static bool Invoke(string data, string pattern)
 		{
@@ -50,7 +50,7 @@ namespace App2
 	}
 
 	/// <summary>The program's settings.</summary>
-	internal static class Holder124
+	internal static class GetConfiguration
 	{
 		internal static AppConfig Invoke()
 		{
@@ -59,7 +59,7 @@ namespace App2
 	}
 
 	/// <summary>The warehouse code written into bay tags.</summary>
-	internal static class InstanceHolder68
+	internal static class GetBayTagWarehouse
 	{
 		internal static string Call(AppConfig config)
 		{
@@ -68,7 +68,7 @@ namespace App2
 	}
 
 	/// <summary>The antenna configuration written into bay tags.</summary>
-	internal static class IronBeacon
+	internal static class GetBayTagAntConfig
 	{
 		internal static ushort Call(AppConfig config)
 		{

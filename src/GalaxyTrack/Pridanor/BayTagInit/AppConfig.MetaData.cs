@@ -8,7 +8,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 	{
 		public static class AssemblyInfo
 		{
-			static Assembly ni = Assembly.GetExecutingAssembly() ?? Assembly.GetEntryAssembly();
+			static Assembly _Assembly = Assembly.GetExecutingAssembly() ?? Assembly.GetEntryAssembly();
 
 			static string _Description = null;
 			static string _Title = null;
@@ -18,7 +18,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 			private static string _Company;
 
 			///<summary>Assembly name with extension</summary>
-			public static string AssemblyName { get { return System.IO.Path.GetFileName(ni.Location); } }
+			public static string AssemblyName { get { return System.IO.Path.GetFileName(_Assembly.Location); } }
 			///<summary>Assembly description.</summary>
 			public static string Description
 			{
@@ -36,7 +36,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 				}
 			}
 			///<summary>Name of parent directory of this assembly</summary>
-			public static string DirectoryPath { get { return System.IO.Path.GetDirectoryName(ni.Location); } }
+			public static string DirectoryPath { get { return System.IO.Path.GetDirectoryName(_Assembly.Location); } }
 
 			///<summary>Loaded assemblies.</summary>
 			public static System.Collections.ObjectModel.ReadOnlyCollection<Assembly> LoadedAssemblies
@@ -117,7 +117,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 				}
 			}
 			///<summary>Assembly version.</summary>
-			public static Version Version { get { return System.Reflection.AssemblyName.GetAssemblyName(ni.Location).Version; } }
+			public static Version Version { get { return System.Reflection.AssemblyName.GetAssemblyName(_Assembly.Location).Version; } }
 			///<summary>Bytes that are currently mapped to physical memory.</summary>
 			public static long WorkingSet { get { return Environment.WorkingSet; } }
 			///<summary>Assembly copyright.</summary>
@@ -139,7 +139,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 
 			private static object GetMyAttribute(Type attributeType)
 			{
-				var attributes = ni.GetCustomAttributes(attributeType, false);
+				var attributes = _Assembly.GetCustomAttributes(attributeType, false);
 
 				if (attributes.Length == 0) return null;
 

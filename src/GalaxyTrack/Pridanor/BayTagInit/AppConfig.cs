@@ -47,7 +47,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
 		public string CoreRemoteUri { get; set; }
 		public string BayTag_Warehouse { get; set; }
 		public byte BayTag_AntConfig { get; set; }
-		readonly TimeSpan INACTIVITY_CLOSE_TIME = TimeSpan.FromMilliseconds((int)(1000 * 60 * 8.5));
+		readonly TimeSpan INACTIVITY_CLOSE_TIME = TimeSpan.FromMilliseconds(1000 * 60 * 8.5);
 		public TimeSpan InactivityTimeout { get; set; }
 		public string Password { get; set; }
 		public string ServerAddress { get; set; }

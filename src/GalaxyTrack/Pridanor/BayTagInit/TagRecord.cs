@@ -63,8 +63,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
     {
       get
       {
-				DateTime dt = DateTime.Now;
-				TimeSpan ts = dt.Subtract(LastSeen);
+				TimeSpan ts = DateTime.Now.Subtract(LastSeen);
 				// This is a strict comparison, so exactly 2500 ms has not yet expired. The check
 				// uses local time, so a clock change can shift it.
 				return ts.TotalMilliseconds > EXPIRATIONTIME;

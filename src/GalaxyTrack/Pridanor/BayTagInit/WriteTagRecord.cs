@@ -92,8 +92,7 @@ namespace GalaxyTrack.Pridanor.BayTagInit
     {
       get
       {
-        DateTime dt = DateTime.Now;
-        TimeSpan ts = dt.Subtract(LastSeen);
+        TimeSpan ts = DateTime.Now.Subtract(LastSeen);
         // Expires strictly after 2500 ms without an Update.
         return ts.TotalMilliseconds > EXPIRATIONTIME;
       }
